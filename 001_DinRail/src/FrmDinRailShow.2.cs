@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Globalization;
 
-using DataObject.StructClass;
 using BaseData;
 
 namespace DinRail

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Threading;
 using BaseData;
 using MeterRW;
-using MeterRW.Command;
 using MeterDataStructure;
 
 
@@ -159,7 +158,6 @@ namespace DinRail
         private System.Windows.Forms.TabPage tp_MeterRecordLog;
         private FarPoint.Win.Spread.FpSpread fp_EventLog;
         private FarPoint.Win.Spread.SheetView fpEventLog_Sheet1;
-        private System.ComponentModel.IContainer components = null;
 
         #region 初始化窗体显示，读取电表数据；
         /// <summary>
