@@ -358,6 +358,7 @@ namespace DinRail
             this.fpExpenseRate.Size = new Size(595, 304);
             this.fpExpenseRate.TabIndex = 56;
             this.fpExpenseRate.VerticalScrollBarPolicy = Spread.ScrollBarPolicy.Never;
+            this.fpExpenseRate.CellDoubleClick += new Spread.CellClickEventHandler(this.fpExpenseRate_CellDoubleClick);
             // 
             // fpExpenseRate_Sheet1
             // 

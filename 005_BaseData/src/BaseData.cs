@@ -111,7 +111,7 @@ namespace BaseData
         /// <summary>
         /// 32位数的高16位
         /// </summary>
-        public static short Long32HToShort(int iValue)
+        public static short Long32HToShort(long iValue)
         {
             return (short)(iValue >> 16);
         }
@@ -119,7 +119,7 @@ namespace BaseData
         /// <summary>
         /// 32位数的低16位
         /// </summary>
-        public static short Long32LToShort(int iValue)
+        public static short Long32LToShort(long iValue)
         {
             return (short)(iValue & 0xFFFF);
         }
