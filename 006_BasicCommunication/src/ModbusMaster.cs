@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 
 namespace BasicCommunication
@@ -43,11 +44,10 @@ namespace BasicCommunication
         /// </summary>
         public byte[] Read(string deviceAddress, byte fc, string start, int count)
         {
-            byte[] unit = new byte[1];
-            byte[] begin = new byte[2];
-            if (!PutHex(deviceAddress, unit, -1) || !PutHex(start, begin, 0))
+            ushort unit, begin;
+            if (!Hex(deviceAddress, 0xFF, out unit) || !Hex(start, 0xFFFF, out begin))
                 return null;
-            return Read(unit[0], fc, (ushort)(begin[0] << 8 | begin[1]), count);
+            return Read((byte)unit, fc, begin, count);
         }
 
         public byte[] Read(byte unit, byte fc, ushort start, int count)
@@ -74,9 +74,10 @@ namespace BasicCommunication
         /// </summary>
         public bool WriteCoil(string deviceAddress, string coil, bool on)
         {
-            byte[] pdu = new byte[] { 5, 0, 0, (byte)(on ? 0xFF : 0), 0 };
-            if (!PutHex(coil, pdu, 1))
+            ushort address;
+            if (!Hex(coil, 0xFFFF, out address))
                 return false;
+            byte[] pdu = new byte[] { 5, (byte)(address >> 8), (byte)address, (byte)(on ? 0xFF : 0), 0 };
             return Echoed(Request(deviceAddress, pdu), pdu);
         }
 
@@ -85,10 +86,12 @@ namespace BasicCommunication
         /// </summary>
         public bool WriteRegisters(string deviceAddress, string start, int registers, byte[] data)
         {
+            ushort address;
+            if (!Hex(start, 0xFFFF, out address))
+                return false;
             byte[] pdu = new byte[6 + registers * 2];
             pdu[0] = 16;
-            if (!PutHex(start, pdu, 1))
-                return false;
+            PutWord(address, pdu, 1);
             PutWord(registers, pdu, 3);
             pdu[5] = (byte)(registers * 2);
             Array.Copy(data, 0, pdu, 6, Math.Min(data.Length, registers * 2));
@@ -177,17 +180,17 @@ namespace BasicCommunication
 
         private byte[] Request(string deviceAddress, byte[] pdu)
         {
-            byte[] unit = new byte[1];
-            if (!PutHex(deviceAddress, unit, -1))
+            ushort unit;
+            if (!Hex(deviceAddress, 0xFF, out unit))
                 return null;
-            return Request(unit[0], pdu);
+            return Request((byte)unit, pdu);
         }
 
         private bool Echoed(byte[] reply, byte[] expected)
         {
             if (reply == null)
                 return false;
-            if (!Same(reply, expected))
+            if (!reply.SequenceEqual(expected))
             {
                 Status = "Reply error";
                 return false;
@@ -213,10 +216,10 @@ namespace BasicCommunication
         /// <summary>
         /// CRC-16/Modbus(多项式 0xA001,初值 0xFFFF),线路上低字节在前
         /// </summary>
-        public static ushort Crc16(byte[] data, int offset, int count)
+        public static ushort Crc16(byte[] data, int count)
         {
             ushort crc = 0xFFFF;
-            for (int i = offset; i < offset + count; i++)
+            for (int i = 0; i < count; i++)
             {
                 crc ^= data[i];
                 for (int j = 0; j < 8; j++)
@@ -252,21 +255,14 @@ namespace BasicCommunication
         }
 
         /// <summary>
-        /// 十六进制地址文本写入 buffer[index](2 字节,高字节在前);index 为 -1 时写 1 字节到 buffer[0]
+        /// 十六进制地址文本("700"、"FF08")转为数值,超出 max 或格式错误时写 Status
         /// </summary>
-        private bool PutHex(string text, byte[] buffer, int index)
+        private bool Hex(string text, int max, out ushort value)
         {
-            ushort value;
-            if (!ushort.TryParse(text, NumberStyles.HexNumber, null, out value) || (index < 0 && value > 0xFF))
-            {
-                Status = "Invalid address: " + text;
-                return false;
-            }
-            if (index < 0)
-                buffer[0] = (byte)value;
-            else
-                PutWord(value, buffer, index);
-            return true;
+            if (ushort.TryParse(text, NumberStyles.HexNumber, null, out value) && value <= max)
+                return true;
+            Status = "Invalid address: " + text;
+            return false;
         }
 
         public static void PutWord(int value, byte[] buffer, int index)
@@ -282,25 +278,12 @@ namespace BasicCommunication
             return sub;
         }
 
-        public static bool Same(byte[] a, byte[] b)
-        {
-            if (a.Length != b.Length)
-                return false;
-            for (int i = 0; i < a.Length; i++)
-                if (a[i] != b[i])
-                    return false;
-            return true;
-        }
-
         /// <summary>
         /// 寄存器数组转为线路顺序的字节(每个寄存器高字节在前)
         /// </summary>
         public static byte[] ToBytes(short[] values)
         {
-            byte[] data = new byte[values.Length * 2];
-            for (int i = 0; i < values.Length; i++)
-                PutWord(values[i], data, i * 2);
-            return data;
+            return ToBytes(Array.ConvertAll(values, v => (ushort)v));
         }
 
         public static byte[] ToBytes(ushort[] values)

@@ -173,7 +173,7 @@ namespace BasicCommunication
                 byte[] frame = new byte[pdu.Length + 3];
                 frame[0] = unit;
                 Array.Copy(pdu, 0, frame, 1, pdu.Length);
-                ushort crc = Crc16(frame, 0, frame.Length - 2);
+                ushort crc = Crc16(frame, frame.Length - 2);
                 frame[frame.Length - 2] = (byte)crc;
                 frame[frame.Length - 1] = (byte)(crc >> 8);
                 try
@@ -184,7 +184,7 @@ namespace BasicCommunication
                     ReadFull(reply, 0);
                     Array.Resize(ref reply, ReplyLength(reply, frame.Length));
                     ReadFull(reply, 3);
-                    if (Crc16(reply, 0, reply.Length - 2) != (reply[reply.Length - 2] | reply[reply.Length - 1] << 8))
+                    if (Crc16(reply, reply.Length - 2) != (reply[reply.Length - 2] | reply[reply.Length - 1] << 8))
                     {
                         Status = "CRC error";
                         return null;

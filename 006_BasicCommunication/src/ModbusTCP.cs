@@ -238,7 +238,8 @@ namespace BasicCommunication
                     Client.Close();
                     Client = null;
                     SocketException se = ex.InnerException as SocketException;
-                    Status = (se != null && se.SocketErrorCode == SocketError.TimedOut) ? "Timeout" : ex.Message;
+                    bool timeout = se != null && (se.SocketErrorCode == SocketError.TimedOut || se.SocketErrorCode == SocketError.WouldBlock);
+                    Status = timeout ? "Timeout" : ex.Message;
                     return null;
                 }
                 catch (Exception ex)
