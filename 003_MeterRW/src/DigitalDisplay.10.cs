@@ -11,7 +11,7 @@ namespace MeterRW
     /// method returns false on a failed open, send or close, and passes exceptions on to the
     /// caller.
     /// </summary>
-    public class DigitalDisplay
+    public partial class DigitalDisplay
     {
        /// <summary>
        /// Writes the five module-layout values as consecutive registers starting at "2100", using

@@ -8,7 +8,7 @@ namespace MeterRW
     /// <summary>
     /// 数显表读取数据 现有的读取
     /// </summary>
-    public class DigitalDisplay
+    public partial class DigitalDisplay
     {
         /// <summary>
         /// 读取常数

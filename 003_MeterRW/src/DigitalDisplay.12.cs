@@ -1,12 +1,12 @@
 using System;
 using System.Text;
-using MeterDataStructure.Struct;
+using static MeterDataStructure.Struct;
 using BaseData;
 using MeterDataStructure;
 
 namespace MeterRW
 {
-    public class DigitalDisplay
+    public partial class DigitalDisplay
     {
 
         #region 获取PQ数据

@@ -8,7 +8,7 @@ namespace MeterRW
     /// <summary>
     /// 数字显示
     /// </summary>
-    public  class DigitalDisplay
+    public partial  class DigitalDisplay
     {
        #region 读相关
        /// <summary>

@@ -6,7 +6,7 @@ namespace MeterRW
     /// <summary>
     ///  数显表读写类
     /// </summary>
-    public class DigitalDisplay
+    public partial class DigitalDisplay
     {
         /// <summary>
         /// 写DW3.3

@@ -2,7 +2,7 @@ using System;
 using System.IO.Ports;
 using System.Threading;
 using BaseData;
-using MeterDataStructure.Struct;
+using static MeterDataStructure.Struct;
 using MeterDataStructure;
 
 namespace MeterRW

@@ -1,4 +1,4 @@
-using MeterDataStructure.Struct;
+using static MeterDataStructure.Struct;
 using System;
 using System.Text;
 

@@ -3,7 +3,7 @@ using MeterDataStructure;
 using BaseData;
 namespace MeterRW
 {
-    public class DigitalDisplay
+    public partial class DigitalDisplay
     {
         /// <summary>
         /// Reads 32 consecutive holding registers with function code 03 from address "0960" and

@@ -6,7 +6,7 @@ namespace MeterRW
     /// <summary>
     /// 数显
     /// </summary>
-    public class DigitalDisplay
+    public partial class DigitalDisplay
     {
         /// <summary>
         ///  设置通信方式

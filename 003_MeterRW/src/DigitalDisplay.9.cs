@@ -1,14 +1,14 @@
 using System.IO.Ports;
 using BaseData;
 using MeterDataStructure;
-using MeterDataStructure.Struct;
+using static MeterDataStructure.Struct;
 
 namespace MeterRW
 {
     /// <summary>
     /// 数显表
     /// </summary>
-    public class DigitalDisplay
+    public partial class DigitalDisplay
     {
         /// <summary>
         /// 设置AO-1

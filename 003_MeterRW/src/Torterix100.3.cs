@@ -12,7 +12,7 @@ namespace MeterRW
     /// its own. Each call opens its connection and, once Open has succeeded, closes it again after
     /// the reads.
     /// </summary>
-    public class Torterix100
+    public partial class Torterix100
     {
 
         ///  <summary>

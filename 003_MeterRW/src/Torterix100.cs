@@ -10,7 +10,7 @@ namespace MeterRW
     /// into the ClsTorterix100 passed in. Every method returns the result of SharingFunction.GETorSET
     /// and puts any message in strMsg. Exceptions are rethrown to the caller.
     /// </summary>
-    public class Torterix100
+    public partial class Torterix100
     {
 
         #region 读取数据

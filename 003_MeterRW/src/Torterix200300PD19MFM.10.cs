@@ -5,7 +5,7 @@ using BaseData;
 
 namespace MeterRW
 {
-    public class Torterix200300PD19MFM
+    public partial class Torterix200300PD19MFM
     {
         #region 负荷记录参数读写
         /// <summary>

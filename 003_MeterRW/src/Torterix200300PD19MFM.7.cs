@@ -7,7 +7,7 @@ namespace MeterRW
     /// <summary>
     /// Torterix200300PD19MFM电表
     /// </summary>
-    public class Torterix200300PD19MFM
+    public partial class Torterix200300PD19MFM
     {
         #region 设定功能参数TTC
         /// <summary>

@@ -10,7 +10,7 @@ namespace MeterRW
     /// Static helpers that write modem settings and send calibration commands to one meter, over
     /// serial when no IP address is given and over the network otherwise.
     /// </summary>
-    public class Torterix200300PD19MFM
+    public partial class Torterix200300PD19MFM
     {
         #region GPRS参数设置      
         /// <summary>

@@ -6,7 +6,7 @@ using MeterDataStructure;
 namespace MeterRW
 {
     //维修指令
-    public class Torterix200300PD19MFM
+    public partial class Torterix200300PD19MFM
     {
         #region Q校准
         public static bool SetQCalibration(string strIP,int iPort,string portName, int baudRate, int databits, string parity, string stopBits, int iWriteTimeOut, int iReadTimeOut, string strDeviceAddress, ref string strMsg)

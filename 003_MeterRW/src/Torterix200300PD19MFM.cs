@@ -11,7 +11,7 @@ namespace MeterRW
     /// Exceptions are rethrown to the caller. When that happens, none of the zeroing below runs, so
     /// the object keeps whatever it held before.
     /// </summary>
-    public class Torterix200300PD19MFM
+    public partial class Torterix200300PD19MFM
     {
         #region 读第一组数据
         /// <summary>

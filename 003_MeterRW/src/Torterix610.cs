@@ -1092,7 +1092,7 @@ namespace MeterRW
                     {
                         if (GlobalClass.mdbs.Open(portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut))
                         {
-                            flag = GlobalClass.mdbs.SendFc01(strDeviceAddress, "0", iChannels, out outputState);
+                            flag = GlobalClass.mdbs.SendFc01(strDeviceAddress, "0", iChannels, ref outputState);
 
                             strMsg = GlobalClass.mdbs.modbusStatus;
                             if (flag)
@@ -1128,7 +1128,7 @@ namespace MeterRW
                     {
                         if (GlobalClass.mdbsTcpIP.Open(strIP, iPort))
                         {
-                            flag = GlobalClass.mdbsTcpIP.SendFc01(strDeviceAddress, "0", iChannels, out outputState);
+                            flag = GlobalClass.mdbsTcpIP.SendFc01(strDeviceAddress, "0", iChannels, ref outputState);
 
                             strMsg = GlobalClass.mdbsTcpIP.modbusStatus;
                             if (flag)
@@ -1180,7 +1180,7 @@ namespace MeterRW
                     {
                         if (GlobalClass.mdbs.Open(portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut))
                         {
-                            flag = GlobalClass.mdbs.SendFc02(strDeviceAddress, "0", iChannels, out outputState);
+                            flag = GlobalClass.mdbs.SendFc02(strDeviceAddress, "0", iChannels, ref outputState);
 
                             strMsg = GlobalClass.mdbs.modbusStatus;
                             if (flag)
@@ -1212,7 +1212,7 @@ namespace MeterRW
                     {
                         if (GlobalClass.mdbsTcpIP.Open(strIP, iPort))
                         {
-                            flag = GlobalClass.mdbsTcpIP.SendFc02(strDeviceAddress, "0", iChannels, out outputState);
+                            flag = GlobalClass.mdbsTcpIP.SendFc02(strDeviceAddress, "0", iChannels, ref outputState);
 
                             strMsg = GlobalClass.mdbsTcpIP.modbusStatus;
                             if (flag)
