@@ -39,7 +39,7 @@ namespace MeterDataStructure
 		public int[,] Phase = new int[2, 3];
 		public string AlarmStatus;
 		//校准系数
-		public int[,] AOCalibrateCoefficient = new int[2, 2];
+		public int[,] AOCalibrateCoefficient = new int[4, 2];
 		public int[] ZeroWave = new int[12];
 		public int[] PhasicCoefficient = new int[9];
 		public int[] UCoefficient = new int[3];

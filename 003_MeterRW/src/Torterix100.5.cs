@@ -461,9 +461,9 @@ namespace MeterRW
                                 strMsg = GlobalClass.mdbs.modbusStatus;
                                 if (blnRtn)
                                 {
-                                    // U_One and I_One each take two registers, with the low word
-                                    // first and the high word second. For example, 0x00012345 is
-                                    // sent as 0x2345 followed by 0x0001.
+                                    // U_One and I_One each take two registers, with the high word
+                                    // first and the low word second. For example, 0x00012345 is
+                                    // sent as 0x0001 followed by 0x2345.
                                     serverData = new short[4];
                                     serverData[0] = BaseData.BaseData.Long32LToShort(clsTorterix100.U_One);
                                     serverData[1] = BaseData.BaseData.Long32HToShort(clsTorterix100.U_One);

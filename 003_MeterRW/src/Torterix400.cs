@@ -866,12 +866,12 @@ namespace MeterRW
                     // count.
                     clsTorterix400.AOCalibrateCoefficient[0, 0] = iRecivedData[0];
                     clsTorterix400.AOCalibrateCoefficient[0, 1] = iRecivedData[1];
-                    clsTorterix400.AOCalibrateCoefficient[0, 0] = iRecivedData[2];
-                    clsTorterix400.AOCalibrateCoefficient[0, 1] = iRecivedData[3];
-                    clsTorterix400.AOCalibrateCoefficient[1, 0] = iRecivedData[4];
-                    clsTorterix400.AOCalibrateCoefficient[1, 1] = iRecivedData[5];
-                    clsTorterix400.AOCalibrateCoefficient[1, 0] = iRecivedData[6];
-                    clsTorterix400.AOCalibrateCoefficient[1, 1] = iRecivedData[7];
+                    clsTorterix400.AOCalibrateCoefficient[1, 0] = iRecivedData[2];
+                    clsTorterix400.AOCalibrateCoefficient[1, 1] = iRecivedData[3];
+                    clsTorterix400.AOCalibrateCoefficient[2, 0] = iRecivedData[4];
+                    clsTorterix400.AOCalibrateCoefficient[2, 1] = iRecivedData[5];
+                    clsTorterix400.AOCalibrateCoefficient[3, 0] = iRecivedData[6];
+                    clsTorterix400.AOCalibrateCoefficient[3, 1] = iRecivedData[7];
                     //ZeroWave
                     for (int i = 8; i < 20; i++)
                     {

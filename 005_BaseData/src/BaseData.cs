@@ -109,19 +109,19 @@ namespace BaseData
         }
 
         /// <summary>
-        /// 32位数的高16位
+        /// 32位数写入两个寄存器时高地址寄存器的值:仪表高字在前,即低16位
         /// </summary>
         public static short Long32HToShort(long iValue)
         {
-            return (short)(iValue >> 16);
+            return (short)(iValue & 0xFFFF);
         }
 
         /// <summary>
-        /// 32位数的低16位
+        /// 32位数写入两个寄存器时低地址寄存器的值:仪表高字在前,即高16位
         /// </summary>
         public static short Long32LToShort(long iValue)
         {
-            return (short)(iValue & 0xFFFF);
+            return (short)(iValue >> 16);
         }
 
         /// <summary>
