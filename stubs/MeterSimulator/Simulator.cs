@@ -27,8 +27,8 @@ namespace MeterSimulator
 
         public static int Main(string[] args)
         {
-            string map = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dinrail.map"), pty = null;
-            int port = -1;
+            string map = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dinrail.map"), pty = null, iec101 = null;
+            int port = -1, iec104 = -1;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--map")
@@ -37,10 +37,14 @@ namespace MeterSimulator
                     pty = args[i + 1];
                 else if (args[i] == "--tcp")
                     port = int.Parse(args[i + 1]);
+                else if (args[i] == "--iec101")
+                    iec101 = args[i + 1];
+                else if (args[i] == "--iec104")
+                    iec104 = int.Parse(args[i + 1]);
             }
-            if (args.Length % 2 != 0 || (pty == null && port < 0))
+            if (args.Length % 2 != 0 || (pty == null && port < 0 && iec101 == null && iec104 < 0))
             {
-                Console.Error.WriteLine("usage: mono MeterSimulator.exe --map FILE [--serial /path/to/pty] [--tcp PORT]");
+                Console.Error.WriteLine("usage: mono MeterSimulator.exe --map FILE [--serial /path/to/pty] [--tcp PORT] [--iec101 /path/to/pty] [--iec104 PORT]");
                 return 2;
             }
             Simulator sim = new Simulator(File.ReadAllText(map));
@@ -54,6 +58,17 @@ namespace MeterSimulator
             {
                 sim.StartTcp(port);
                 Console.WriteLine("Modbus TCP on 127.0.0.1:" + sim.TcpPort);
+            }
+            if (iec101 != null)
+            {
+                new Iec101Slave(sim.Devices).Start(iec101);
+                Console.WriteLine("IEC 101 on " + iec101);
+            }
+            if (iec104 >= 0)
+            {
+                Iec104Slave slave = new Iec104Slave(sim.Devices);
+                slave.Start(iec104);
+                Console.WriteLine("IEC 104 on 127.0.0.1:" + slave.Port);
             }
             Thread.Sleep(Timeout.Infinite);
             return 0;
