@@ -614,9 +614,9 @@ namespace DinRail
                 {
                     try
                     {
-                        // The clock parts are joined as "y-M-d H:m:s" and parsed. If they cannot
-                        // be parsed, the cell keeps its old value and no message is shown.
-                        fpSystem_Sheet1.Cells[5, 0].Value = DateTime.Parse(DinRail.DateTime[0] + "-" + DinRail.DateTime[1] + "-" + DinRail.DateTime[2] + " " + DinRail.DateTime[3] + ":" + DinRail.DateTime[4] + ":" + DinRail.DateTime[5]);
+                        // The meter keeps a two-digit year, so the parts are joined as "yyyy-M-d H:m:s"
+                        // (any culture parses it). If not parsed, the cell keeps its old value silently.
+                        fpSystem_Sheet1.Cells[5, 0].Value = DateTime.Parse((2000 + DinRail.DateTime[0]) + "-" + DinRail.DateTime[1] + "-" + DinRail.DateTime[2] + " " + DinRail.DateTime[3] + ":" + DinRail.DateTime[4] + ":" + DinRail.DateTime[5]);
                     }
                     catch
                     {

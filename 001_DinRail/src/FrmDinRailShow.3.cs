@@ -82,9 +82,9 @@ namespace DinRail
                                 fpMeasuring_Sheet1.Cells[31, 3].Value = (DinRail.Ullavg == 0) ? "----" : DataFormat(DinRail.Ullavg, "V");
                                 fpMeasuring_Sheet1.Cells[32, 3].Value = (DinRail.Iavg == 0) ? "----" : DataFormat(DinRail.Iavg, "A");
 
-                                fpMeasuring_Sheet1.Cells[33, 3].Value = (DinRail.PQS_Avg[0] == 0) ? "----" : DataFormat(DinRail.PQS_Avg[0], "kW");
-                                fpMeasuring_Sheet1.Cells[34, 3].Value = (DinRail.PQS_Avg[1] == 0) ? "----" : DataFormat(DinRail.PQS_Avg[1], "kvar");
-                                fpMeasuring_Sheet1.Cells[35, 3].Value = (DinRail.PQS_Avg[2] == 0) ? "----" : DataFormat(DinRail.PQS_Avg[2], "kVA");
+                                fpMeasuring_Sheet1.Cells[33, 3].Value = (DinRail.PQS_Avg[0] == 0) ? "----" : DataFormat(DinRail.PQS_Avg[0] / 1000f, "kW");
+                                fpMeasuring_Sheet1.Cells[34, 3].Value = (DinRail.PQS_Avg[1] == 0) ? "----" : DataFormat(DinRail.PQS_Avg[1] / 1000f, "kvar");
+                                fpMeasuring_Sheet1.Cells[35, 3].Value = (DinRail.PQS_Avg[2] == 0) ? "----" : DataFormat(DinRail.PQS_Avg[2] / 1000f, "kVA");
                                 #endregion 三相四线
 
                                 break;
@@ -129,9 +129,9 @@ namespace DinRail
                                 fpMeasuring_Sheet1.Cells[31, 3].Value = (DinRail.Ullavg == 0) ? "----" : DataFormat(DinRail.Ullavg, "V");
                                 fpMeasuring_Sheet1.Cells[32, 3].Value = (DinRail.Iavg == 0) ? "----" : DataFormat(DinRail.Iavg, "A");
 
-                                fpMeasuring_Sheet1.Cells[33, 3].Value = (DinRail.PQS_Avg[0] == 0) ? "----" : DataFormat(DinRail.PQS_Avg[0], "kW");
-                                fpMeasuring_Sheet1.Cells[34, 3].Value = (DinRail.PQS_Avg[1] == 0) ? "----" : DataFormat(DinRail.PQS_Avg[1], "kvar");
-                                fpMeasuring_Sheet1.Cells[35, 3].Value = (DinRail.PQS_Avg[2] == 0) ? "----" : DataFormat(DinRail.PQS_Avg[2], "kVA");
+                                fpMeasuring_Sheet1.Cells[33, 3].Value = (DinRail.PQS_Avg[0] == 0) ? "----" : DataFormat(DinRail.PQS_Avg[0] / 1000f, "kW");
+                                fpMeasuring_Sheet1.Cells[34, 3].Value = (DinRail.PQS_Avg[1] == 0) ? "----" : DataFormat(DinRail.PQS_Avg[1] / 1000f, "kvar");
+                                fpMeasuring_Sheet1.Cells[35, 3].Value = (DinRail.PQS_Avg[2] == 0) ? "----" : DataFormat(DinRail.PQS_Avg[2] / 1000f, "kVA");
                                 #endregion 三相三线
 
                                 break;
@@ -179,8 +179,7 @@ namespace DinRail
                                     fpExtremum_Sheet1.Cells[0, i * 2].Value = DataFormat(DinRail.U_Max[i, 0], "V");
                                     fpExtremum_Sheet1.Cells[1, i * 2].Value = DataFormat(DinRail.U_Max[i, 1], "V");
                                     fpExtremum_Sheet1.Cells[2, i * 2].Value = DataFormat(DinRail.I_Max[i], "A");
-                                    // The units passed here are "W", "var" and "VA". DataFormat
-                                    // has no case for these, so they take its default text.
+                                    // The maxima are whole W, var and VA.
                                     fpExtremum_Sheet1.Cells[3, i * 2].Value = DataFormat(DinRail.PQS_Max[i, 0], "W");
                                     fpExtremum_Sheet1.Cells[4, i * 2].Value = DataFormat(DinRail.PQS_Max[i, 1], "var");
                                     fpExtremum_Sheet1.Cells[5, i * 2].Value = DataFormat(DinRail.PQS_Max[i, 2], "VA");
@@ -357,8 +356,7 @@ namespace DinRail
                 string strFormat = dData.ToString("#0.000");
                 // The unit decides the number of decimals. For example, 230.456 with "V" gives
                 // "230.5V", 1.23456 with "kW" gives "1.2346kW", 50.004 with "Hz" gives "50.00Hz",
-                // and 0.8734 with "" gives "0.873". A unit not listed leaves strData at "0", so
-                // "W" gives "0W".
+                // and 0.8734 with "" gives "0.873". A unit not listed leaves strData at "0".
                 switch (strUnit)
                 {
                     case "V": strData = dData.ToString("F1"); break; 
@@ -367,6 +365,7 @@ namespace DinRail
                     case "": strData = dData.ToString("F3"); break;
                     case "Hz": strData = dData.ToString("F2"); break;
                     case "%": strData = dData.ToString("F1"); break;
+                    case "W": case "var": case "VA": strData = dData.ToString("F0"); break;
                 }
                 // The unit is appended with no space, and the empty unit used for the power factor
                 // adds nothing.

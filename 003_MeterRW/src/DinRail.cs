@@ -375,7 +375,7 @@ namespace MeterRW
                 if (SharingFunction.GETorSET(strIP, iPort, portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut, strDeviceAddress, "03", "600", null, ref sReadBuffer, ref strMsg))
                 {
                     // Single-phase maxima repeat in two 8-register groups, so group i starts at 8
-                    // × i. Offset 2 of each group is not mapped. Present demand follows at 16–18,
+                    // × i: U, I, P Q S max, P Q S demand max. Present demand follows at 16–18,
                     // which gives 19 registers.
                     for (i = 0; i < 2; i++)
                     {
@@ -385,8 +385,8 @@ namespace MeterRW
                         clsDinRail.I_Max[i] = (float)(sReadBuffer[8 * i + 1] * 0.01f);
                         for (j = 0; j < 3; j++)
                         {
-                            clsDinRail.PQS_Max[i, j] = sReadBuffer[8 * i + 3 + j]*10;
-                            clsDinRail.Demand_PQS_Max[i, j] = sReadBuffer[8 * i + 6 + j]*10;
+                            clsDinRail.PQS_Max[i, j] = sReadBuffer[8 * i + 2 + j]*10;
+                            clsDinRail.Demand_PQS_Max[i, j] = sReadBuffer[8 * i + 5 + j]*10;
                         }
                     }
                     for (j = 0; j < 3; j++)

@@ -36,7 +36,7 @@ namespace MeterRW
                     {
                         // The first record starts at this register, and each later record follows
                         // 7 registers on. The last request starts at 0xC000 + 359 * 7 = 0xC9D1,
-                        // which still fits a 16-bit register address.
+                        // which still fits the UInt16 conversion below.
                         int startAddress = 0xC000;
 
                         if (GlobalClass.mdbs.Open(portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut))
@@ -46,7 +46,7 @@ namespace MeterRW
                                 // Uses function 03 to read the 7 holding registers of record i.
                                 // Any failure ends the whole loop, and the records after it are
                                 // left as they were.
-                                if (GlobalClass.mdbs.SendFc03(strDeviceAddress, startAddress.ToString("X"), 7, ref btArray[i]))
+                                if (GlobalClass.mdbs.SendFc03(Convert.ToByte(strDeviceAddress), Convert.ToUInt16(startAddress), 7, ref btArray[i]))
                                 {
                                     blnArray[i] = true;
                                     blnResult = true;
@@ -91,7 +91,7 @@ namespace MeterRW
                             {
                                 // Reads the same record layout as the serial branch, from the same
                                 // start address and with the same 7-register stride.
-                                if (GlobalClass.mdbsTcpIP.SendFc03(strDeviceAddress, startAddress.ToString("X"), 7, ref btArray[i]))
+                                if (GlobalClass.mdbsTcpIP.SendFc03(Convert.ToByte(strDeviceAddress), Convert.ToUInt16(startAddress), 7, ref btArray[i]))
                                 {
                                     blnArray[i] = true;
                                     blnResult = true;

@@ -8,6 +8,9 @@ using System.IO;
 using System.Threading;
 using MeterSimulator;
 
+// The drivers share static links and the forms share one UI: the test classes run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DinRail.Tests
 {
     public class SimulatorFixture : IDisposable
