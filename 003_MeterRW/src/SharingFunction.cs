@@ -1777,9 +1777,8 @@ namespace MeterRW
                                 case "16":
                                     returnValues = GlobalClass.mdbsTcpIP.SendFc16(strDeviceAddress, strRegisterAddress, values.Length, values);
                                     break;
-                                // In this overload, code "20" over TCP sends nothing, so the call
-                                // returns false after opening and closing the connection.
                                 case "20":
+                                    returnValues = GlobalClass.mdbsTcpIP.SendFc20(strDeviceAddress, iArrFile, ref values);
                                     break;
                             }
                             strMsg = GlobalClass.mdbsTcpIP.modbusStatus;

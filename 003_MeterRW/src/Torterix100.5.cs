@@ -332,12 +332,12 @@ namespace MeterRW
                 // code "16", which is the Modbus write of multiple registers. The array length is
                 // the register count.
                 short[] serverData = new short[2];
-                // Two byte-sized settings share register 0: CycShow in the high byte and Light in
-                // the low byte. For example, CycShow 1 and Light 5 give 0x0105 = 261. Both must be
-                // in the range 0 to 255. A larger Light would carry into CycShow's byte, and
-                // CycShow of 128 or more makes the short negative.
+                // Two byte-sized settings share register 0: CycShow in the high byte and the
+                // brightness code in the low byte. The code is 4 - Light, the inverse of the read
+                // in GetSystemSetting: CycShow 1 and Light 1 give 0x0103. CycShow of 128 or more
+                // makes the short negative.
                 serverData[0] = (short)(clsTorterix100.CycShow << 8);
-                serverData[0] += (short)clsTorterix100.Light;
+                serverData[0] += (short)(4 - clsTorterix100.Light);
                 // Register 1 holds the whole value of LithtingTime. The cast to short keeps only
                 // the low 16 bits.
                 serverData[1] = (short)clsTorterix100.LithtingTime;

@@ -3988,7 +3988,7 @@ namespace MeterRW
         {
             try
             {
-                short[] iSendData = new short[16];
+                short[] iSendData = new short[12];
                 iSendData[0] = (short)clsTorterix400.Demand_Project[0] ;
                 iSendData[1] =(short)clsTorterix400.Demand_Model[0];
                 iSendData[2] = (short)clsTorterix400.Demand_SlipDifferential[0] ;

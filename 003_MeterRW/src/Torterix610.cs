@@ -723,12 +723,11 @@ namespace MeterRW
                 {
                     for (int i = 0; i < 5; i++)
                     {
-                        // Bytes 0 to 19 hold EpqZABC[i, 0] for i = 0..4. Columns 1 and 2 start at
-                        // byte 20 with a 12-byte stride but use only 8 bytes each, so 4 bytes per
-                        // step are never read. E_XBB follows at bytes 80 to 127 as 3 x 4 signed
-                        // 32-bit values.
+                        // Bytes 0 to 19 hold EpqZABC[i, 0] for i = 0..4. Columns 1 to 3 (phases A, B,
+                        // C) start at byte 20 with a 12-byte stride. E_XBB follows at bytes 80 to
+                        // 127 as 3 x 4 signed 32-bit values.
                         clsTorterix610.EpqZABC[i, 0] = BaseData.BaseData.ByteToInt32(bArrRtn, i * 4);
-                        for (int j = 1; j < 3; j++)
+                        for (int j = 1; j < 4; j++)
                         {
                             clsTorterix610.EpqZABC[i, j] = BaseData.BaseData.ByteToInt32(bArrRtn, 20 + i * 12 + (j - 1) * 4);
                         }
@@ -748,7 +747,7 @@ namespace MeterRW
                     for (int i = 0; i < 5; i++)
                     {
                         clsTorterix610.EpqZABC[i, 0] = 0;
-                        for (int j = 1; j < 3; j++)
+                        for (int j = 1; j < 4; j++)
                         {
                             clsTorterix610.EpqZABC[i, j] = 0;
                         }
@@ -1534,7 +1533,7 @@ namespace MeterRW
             bool flag = false;
             try
             {
-                byte[] bArrRtn = new byte[43];
+                byte[] bArrRtn = new byte[44];
                 flag = SharingFunction.GETorSET(strIP, iPort,
                     portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut,
                     strDeviceAddress, "03", "816", null, ref bArrRtn, ref strMsg);

@@ -159,6 +159,11 @@ namespace BasicCommunication
             return ModbusMaster.Copy(link.ReadFile(deviceAddress, iArrFile, values.Length * 2), values);
         }
 
+        public bool SendFc20(string deviceAddress, int[,] iArrFile, ref ushort[] values)
+        {
+            return ModbusMaster.Copy(link.ReadFile(deviceAddress, iArrFile, values.Length * 2), values);
+        }
+
         public bool SendCalibration(byte[] frame)
         {
             return link.SendCalibration(frame);

@@ -102,6 +102,9 @@ namespace DinRail.Tests
             Ok(Torterix100.GetSystemSetting, c);
             // the meter's brightness code 1 is shown as level 3
             Assert.Equal(new[] { 1, 3, 60, 1, 5, 2, 3, 1 }, new[] { c.CycShow, c.Light, c.LithtingTime, c.DeviceAddress1, c.BaudRate1, c.DeviceAddress2, c.BaudRate2, c.DataFormat2 });
+            // written back as read, the meter keeps its brightness code
+            Ok(Torterix100.SetSystemSetting, c);
+            Assert.Equal(0x0101, sim.Sim.Devices[1].Registers[0x802]);
             Ok(Torterix100.GetSignalInput, c);
             Assert.Equal(new long[] { 1, 100, 5, 10000, 200 }, new long[] { c.ConnectionMode, c.U_Two, c.I_Two, c.U_One, c.I_One });
             Ok(Torterix100.GetTCPIP, c);
@@ -227,7 +230,7 @@ namespace DinRail.Tests
         [Fact]
         public void T400WritesSettingsAndReadsThemBack()
         {
-            Start("reg 8CA = 0*108\nreg 84C = 0*124\nreg 960 = 0*5\n");
+            Start("reg 8CA = 0*108\nreg 84C = 0*124\nreg 960 = 0*5\nreg 830 = 0*12 190 191 192 193\n");
             ClsTorterix400 w = new ClsTorterix400();
             w.RateMonth[11] = 12;
             w.Rate[3, 11, 0] = 2;
@@ -237,6 +240,9 @@ namespace DinRail.Tests
             w.DO_Hysteresis[3, 5] = 15;
             w.Duration[0] = 3;
             w.Duration[9] = 9;
+            w.Demand_CalculationPeriod[2] = 15;
+            Ok(Torterix400.SetDemand, w);
+            Assert.Equal(190, sim.Sim.Devices[1].Registers[0x83C]);
             Ok(Torterix400.SetExpenseRate, w);
             Ok(Torterix400.SetDO, w);
             Ok(Torterix400.SetDuration, w);
@@ -244,7 +250,8 @@ namespace DinRail.Tests
             Ok(Torterix400.GetExpenseRate, r);
             Ok(Torterix400.GetDO, r);
             Ok(Torterix400.GetDuration, r);
-            Assert.Equal(new[] { 12, 2, 7, 1500, 2, 15, 3, 9 }, new[] { r.RateMonth[11], r.Rate[3, 11, 0], r.Rate[3, 11, 1], r.Rate[3, 11, 2], r.DO_Model[3], r.DO_Hysteresis[3, 5], r.Duration[0], r.Duration[9] });
+            Ok(Torterix400.GetDemand, r);
+            Assert.Equal(new[] { 12, 2, 7, 1500, 2, 15, 3, 9, 15 }, new[] { r.RateMonth[11], r.Rate[3, 11, 0], r.Rate[3, 11, 1], r.Rate[3, 11, 2], r.DO_Model[3], r.DO_Hysteresis[3, 5], r.Duration[0], r.Duration[9], r.Demand_CalculationPeriod[2] });
         }
 
         [Fact]
@@ -289,7 +296,7 @@ namespace DinRail.Tests
         public void T610ReadsScaledValuesEnergyHarmonicsDemandWaveAndIo()
         {
             Start("reg 106 = 2301 2298 2304 3986 3982 3991 5010 4980 5030 12 110 108 112 330 0*8 982 981 983 982 5000 2300 3985 5006\n"
-                + "long 400 = 123450 0*31\nlong 40A = 777\nlong 43E = -3\nreg 192 = 0*372\nreg 192 = 312\nreg 305 = 45\n"
+                + "long 400 = 123450 0*31\nlong 40A = 777 600010 600020\nlong 43E = -3\nreg 192 = 0*372\nreg 192 = 312\nreg 305 = 45\n"
                 + "reg 600 = 330 0*28 -7\nreg 124 = 5 0 0x8001 0\nreg 720 = 0*192\nreg 720 = -100\nreg 7DF = 77\n"
                 + "coil 0 = 1 0 1 1 0 0 0 0\ninput 0 = 0 1 0 0 0 0 0 0\n");
             ClsTorterix610 c = new ClsTorterix610();
@@ -301,7 +308,7 @@ namespace DinRail.Tests
             Assert.Equal(50.0, c.F2, 3);
             Assert.Equal(5.006, c.UIavg2[2], 3);
             Ok(Torterix610.GetEnergyPower1, c);
-            Assert.Equal(new long[] { 123450, 777, -3 }, new[] { c.EpqZABC[0, 0], c.EpqZABC[0, 1], c.E_XBB[2, 3] });
+            Assert.Equal(new long[] { 123450, 777, 600010, 600020, -3 }, new[] { c.EpqZABC[0, 0], c.EpqZABC[0, 1], c.EpqZABC[0, 2], c.EpqZABC[0, 3], c.E_XBB[2, 3] });
             Ok(Torterix610.GetPowerQuality3, c);
             Assert.Equal(new[] { 3.12M, 0.45M }, new[] { c.HR[0, 0, 1], c.HR[1, 2, 62] });
             Ok(Torterix610.GetDemandValue, c);
@@ -334,16 +341,20 @@ namespace DinRail.Tests
         [Fact]
         public void T610WritesSettingsAndReadsThemBack()
         {
-            Start("reg 802 = 0 0\nreg 804 = 0*4\n");
+            Start("reg 802 = 0 0\nreg 804 = 0*4\nreg 816 = 0*22\n");
             ClsTorterix610 w = new ClsTorterix610 { CycShowInterval = 5, Light = 3, DefalutForm = 2, AlertPercentOrLanguage = 1 };
             w.RS485[0, 0] = 7;
             w.RS485[0, 1] = 4;
             w.RS485[0, 2] = 2;
             Ok(Torterix610.SetSystemSetting, w);
             Ok(Torterix610.SetCommParameter, w);
+            w.Enabled[2] = 1;
+            Ok(Torterix610.SetSDLBEnable, w);
             ClsTorterix610 r = new ClsTorterix610();
             Ok(Torterix610.GetSystemSetting, r);
             Ok(Torterix610.GetCommParameter, r);
+            Ok(Torterix610.GetPowerGridQuality, r);
+            Assert.Equal(1, r.Enabled[2]);
             Assert.Equal(new[] { 5, 3, 2, 1, 7, 4, 2 }, new[] { r.CycShowInterval, r.Light, r.DefalutForm, r.AlertPercentOrLanguage, r.RS485[0, 0], r.RS485[0, 1], r.RS485[0, 2] });
         }
 

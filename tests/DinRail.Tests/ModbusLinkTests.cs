@@ -8,7 +8,7 @@ namespace DinRail.Tests
     // them: through SharingFunction.GETorSET, whose strMsg carries the master's modbusStatus.
     public class ModbusLinkTests : IDisposable
     {
-        private readonly SimulatorFixture sim = new SimulatorFixture("address 1\nreg 200 = 0*4\n");
+        private readonly SimulatorFixture sim = new SimulatorFixture("address 1\nreg 200 = 0*4\nfile 1 0 = 0x1234 0xABCD\n");
 
         public void Dispose()
         {
@@ -44,6 +44,15 @@ namespace DinRail.Tests
             byte[] read = new byte[8];
             Assert.True(Tcp("03", "200", read, ref msg), msg);
             Assert.Equal(new byte[] { 0, 0, 0, 0, 0x12, 0x34, 0xAB, 0xCD }, read);
+        }
+
+        [Fact]
+        public void TcpFileRecordReadFillsWordBuffer()
+        {
+            string msg = "";
+            ushort[] read = new ushort[2];
+            Assert.True(SharingFunction.GETorSET("127.0.0.1", sim.TcpPort, "", 0, 8, "None", "1", 500, 300, "1", "20", "", new[,] { { 1, 0 } }, ref read, ref msg), msg);
+            Assert.Equal(new ushort[] { 0x1234, 0xABCD }, read);
         }
 
         [Fact]

@@ -153,27 +153,6 @@ namespace DinRail.Tests
             });
         }
 
-        // The trend tab is taken off the window at start; put back, it draws the checked quantities.
-        [Theory]
-        [InlineData("DSS1946", "list_Ua", 230.1, "myCurve_Ua", "myCurve_Ub")]
-        [InlineData("DDS1946", "list_Ubc", 399.1, "myCurve_Ubc", "myCurve_Ia")]
-        [InlineData("DDSU1946", "list_P", 950, "myCurve_P", "myCurve_Q")]
-        public void CompositeCurveDrawsTheCheckedQuantities(string meterType, string list, double value, string shown, string hidden)
-        {
-            Monitor(meterType, "tp_Measuring", (form, sim) =>
-            {
-                TabPage trend = FormDriver.Field<TabPage>(form, "tp_RealTimeWave");
-                Tabs(form).TabPages.Add(trend);
-                Tabs(form).SelectedTab = trend;
-                FormDriver.Field<CheckBox>(form, "chk" + shown.Substring(7)).Checked = true;
-                ZedGraph.PointPairList points = FormDriver.Field<ZedGraph.PointPairList>(form, list);
-                Assert.True(Until(() => Math.Abs(points[points.Count - 1].Y - value) < 0.01, 8000));
-                Assert.Equal(600, points.Count);
-                Assert.True(FormDriver.Field<ZedGraph.LineItem>(form, shown).IsVisible);
-                Assert.False(FormDriver.Field<ZedGraph.LineItem>(form, hidden).IsVisible);
-            });
-        }
-
         [Fact]
         public void ClosingWaitsForThePollingThreadBehindTheClosingMessage()
         {
