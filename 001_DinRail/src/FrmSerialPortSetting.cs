@@ -56,6 +56,8 @@ namespace DinRail
             {
                 // The file is saved before the globals change, so a missing key or failed save
                 // leaves the session unchanged and the dialog open.
+                int iBaudRate = int.Parse(cbo_BaudRate.Text);
+                int iDataBits = int.Parse(cbo_DataBits.Text);
                 Configuration cfa = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
                 cfa.AppSettings.Settings["PortName"].Value = cbo_PortName.Text;
                 cfa.AppSettings.Settings["BaudRate"].Value = cbo_BaudRate.Text;
@@ -67,8 +69,8 @@ namespace DinRail
                 cfa.Save(ConfigurationSaveMode.Modified);
 
                 GlobalClass1.strPortName = cbo_PortName.Text;
-                GlobalClass1.iBaudRate = int.Parse(cbo_BaudRate.Text);
-                GlobalClass1.iDataBits = int.Parse(cbo_DataBits.Text);
+                GlobalClass1.iBaudRate = iBaudRate;
+                GlobalClass1.iDataBits = iDataBits;
                 GlobalClass1.strParity = cbo_Parity.Text;
                 GlobalClass1.strStopBits = cbo_StopBits.Text;
                 GlobalClass1.iWriteTimeOut = (int)nud_WriteTimeOut.Value;
