@@ -903,12 +903,12 @@ namespace MeterRW
             {
                 #region 读取
                 bool bResult = false;
-                // The buffer holds five entries while four registers are requested from 0x100.
+                // The buffer holds five entries and five registers are requested from 0x100.
                 short[] MD1s = new short[5];
                 lock (GlobalClass.mdbs)
                 {
                     GlobalClass.mdbs.Open(portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut);
-                    if (GlobalClass.mdbs.SendFc03(strDeviceAddress, "100", 4, ref MD1s))//读取表5
+                    if (GlobalClass.mdbs.SendFc03(strDeviceAddress, "100", 5, ref MD1s))//读取表5
                     {
                         bResult = true;
                     }
@@ -963,7 +963,7 @@ namespace MeterRW
                 lock (GlobalClass.mdbs)
                 {
                     GlobalClass.mdbs.Open(portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut);
-                    if (GlobalClass.mdbs.SendFc03(strDeviceAddress, "100", 4, ref MD1s))//读取表5
+                    if (GlobalClass.mdbs.SendFc03(strDeviceAddress, "100", 5, ref MD1s))//读取表5
                     {
                         bResult = true;
                     }
