@@ -422,30 +422,33 @@ namespace MeterRW
                 lock (GlobalClass.mdbs)
                 {
                     Boolean blnRes = false;
-                    // The fifteen values are written in the order listed, to consecutive registers
+                    // The eighteen values are written in the order listed, to consecutive registers
                     // starting at "820". Each array slot maps to start plus its index, so the
                     // order of these assignments sets which register each field lands in.
-                    short[] dataArr = new short[15];
+                    short[] dataArr = new short[18];
                     dataArr[0] = (short)DigitalDisplayValue.DO_1_0;
-                    dataArr[1] = (short)DigitalDisplayValue.DO_1_2;
-                    dataArr[2] = (short)DigitalDisplayValue.DO_1_3;
-                    dataArr[3] = (short)DigitalDisplayValue.DO_1_4;
-                    dataArr[4] = (short)DigitalDisplayValue.DO_1_5;
-                    dataArr[5] = (short)DigitalDisplayValue.DO_2_0;
-                    dataArr[6] = (short)DigitalDisplayValue.DO_2_2;
-                    dataArr[7] = (short)DigitalDisplayValue.DO_2_3;
-                    dataArr[8] = (short)DigitalDisplayValue.DO_2_4;
-                    dataArr[9] = (short)DigitalDisplayValue.DO_2_5;
-                    dataArr[10] = (short)DigitalDisplayValue.DO_3_0;
-                    dataArr[11] = (short)DigitalDisplayValue.DO_3_2;
-                    dataArr[12] = (short)DigitalDisplayValue.DO_3_3;
-                    dataArr[13] = (short)DigitalDisplayValue.DO_3_4;
-                    dataArr[14] = (short)DigitalDisplayValue.DO_3_5;
+                    dataArr[1] = (short)DigitalDisplayValue.DO_1_1;
+                    dataArr[2] = (short)DigitalDisplayValue.DO_1_2;
+                    dataArr[3] = (short)DigitalDisplayValue.DO_1_3;
+                    dataArr[4] = (short)DigitalDisplayValue.DO_1_4;
+                    dataArr[5] = (short)DigitalDisplayValue.DO_1_5;
+                    dataArr[6] = (short)DigitalDisplayValue.DO_2_0;
+                    dataArr[7] = (short)DigitalDisplayValue.DO_2_1;
+                    dataArr[8] = (short)DigitalDisplayValue.DO_2_2;
+                    dataArr[9] = (short)DigitalDisplayValue.DO_2_3;
+                    dataArr[10] = (short)DigitalDisplayValue.DO_2_4;
+                    dataArr[11] = (short)DigitalDisplayValue.DO_2_5;
+                    dataArr[12] = (short)DigitalDisplayValue.DO_3_0;
+                    dataArr[13] = (short)DigitalDisplayValue.DO_3_1;
+                    dataArr[14] = (short)DigitalDisplayValue.DO_3_2;
+                    dataArr[15] = (short)DigitalDisplayValue.DO_3_3;
+                    dataArr[16] = (short)DigitalDisplayValue.DO_3_4;
+                    dataArr[17] = (short)DigitalDisplayValue.DO_3_5;
 
                     if (GlobalClass.mdbs.Open(portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut))
                     {
-                        // The count of 15 must match the length of dataArr.
-                        blnRes = GlobalClass.mdbs.SendFc16(strDeviceAddress, "820", 15, dataArr);
+                        // The count of 18 must match the length of dataArr.
+                        blnRes = GlobalClass.mdbs.SendFc16(strDeviceAddress, "820", 18, dataArr);
 
                         strMsg = GlobalClass.mdbs.modbusStatus;
 
