@@ -205,7 +205,7 @@ namespace MeterRW
                         BaseData.GlobalClass.mdbs.Open(portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut);//打开串口
                         // The request starts at register 0x100. DO status comes first, then DI
                         // status.
-                        if (BaseData.GlobalClass.mdbs.SendFc03(strDeviceAddress, "100", 4, ref iReadArr))
+                        if (BaseData.GlobalClass.mdbs.SendFc03(strDeviceAddress, "100", 5, ref iReadArr))
                             bolResult = true;
                         else
                             strMsg = BaseData.GlobalClass.mdbs.modbusStatus;
@@ -216,7 +216,7 @@ namespace MeterRW
                 {
                     lock (BaseData.GlobalClass.mdbsTcpIP)
                     {
-                        bolResult = BaseData.GlobalClass.mdbsTcpIP.SendFc03(strIP, iPort, strDeviceAddress, "100", 4, ref iReadArr);
+                        bolResult = BaseData.GlobalClass.mdbsTcpIP.SendFc03(strIP, iPort, strDeviceAddress, "100", 5, ref iReadArr);
                         strMsg = BaseData.GlobalClass.mdbsTcpIP.modbusStatus;
                     }
                 }
@@ -257,7 +257,7 @@ namespace MeterRW
                     lock (BaseData.GlobalClass.mdbs)
                     {
                         BaseData.GlobalClass.mdbs.Open(portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut);//打开串口
-                        if (BaseData.GlobalClass.mdbs.SendFc03(strDeviceAddress, "100", 4, ref iReadArr))
+                        if (BaseData.GlobalClass.mdbs.SendFc03(strDeviceAddress, "100", 5, ref iReadArr))
                             bolResult = true;
                         else
                             strMsg = BaseData.GlobalClass.mdbs.modbusStatus;
@@ -268,7 +268,7 @@ namespace MeterRW
                 {
                     lock (BaseData.GlobalClass.mdbsTcpIP)
                     {
-                        bolResult = BaseData.GlobalClass.mdbsTcpIP.SendFc03(strIP, iPort, strDeviceAddress, "100", 4, ref iReadArr);
+                        bolResult = BaseData.GlobalClass.mdbsTcpIP.SendFc03(strIP, iPort, strDeviceAddress, "100", 5, ref iReadArr);
                         strMsg = BaseData.GlobalClass.mdbsTcpIP.modbusStatus;
                     }
                 }
