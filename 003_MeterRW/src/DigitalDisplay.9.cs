@@ -404,30 +404,33 @@ namespace MeterRW
         public static bool SetDO(string strIP, int iPort, string portName, int baudRate, int databits, string parity, string stopBits, int iWriteTimeOut, int iReadTimeOut,
             string strDeviceAddress, MeterDataStructure.Struct.DigitalDisplay DigitalDisplayValue, ref string strMsg)
         {
-            // Writes fifteen DO values in one request starting at "820", five fields from each of
-            // the DO_1, DO_2 and DO_3 groups.
+            // Writes eighteen DO values in one request starting at "820": all six fields of DO_1,
+            // DO_2 and DO_3.
             bool res = false;
             try
             {
-                // Only the _0, _2, _3, _4 and _5 fields of each group are sent, in that order.
-                // Position alone decides the register: index n goes to the nth register after
-                // "820".
-                var meterParams = new short[15];
+                // The layout matches SetDO_1 and SetDO_2: six registers per output, in field
+                // order. Position alone decides the register: index n goes to the nth register
+                // after "820".
+                var meterParams = new short[18];
                 meterParams[0] = (short)DigitalDisplayValue.DO_1_0;
-                meterParams[1] = (short)DigitalDisplayValue.DO_1_2;
-                meterParams[2] = (short)DigitalDisplayValue.DO_1_3;
-                meterParams[3] = (short)DigitalDisplayValue.DO_1_4;
-                meterParams[4] = (short)DigitalDisplayValue.DO_1_5;
-                meterParams[5] = (short)DigitalDisplayValue.DO_2_0;
-                meterParams[6] = (short)DigitalDisplayValue.DO_2_2;
-                meterParams[7] = (short)DigitalDisplayValue.DO_2_3;
-                meterParams[8] = (short)DigitalDisplayValue.DO_2_4;
-                meterParams[9] = (short)DigitalDisplayValue.DO_2_5;
-                meterParams[10] = (short)DigitalDisplayValue.DO_3_0;
-                meterParams[11] = (short)DigitalDisplayValue.DO_3_2;
-                meterParams[12] = (short)DigitalDisplayValue.DO_3_3;
-                meterParams[13] = (short)DigitalDisplayValue.DO_3_4;
-                meterParams[14] = (short)DigitalDisplayValue.DO_3_5;
+                meterParams[1] = (short)DigitalDisplayValue.DO_1_1;
+                meterParams[2] = (short)DigitalDisplayValue.DO_1_2;
+                meterParams[3] = (short)DigitalDisplayValue.DO_1_3;
+                meterParams[4] = (short)DigitalDisplayValue.DO_1_4;
+                meterParams[5] = (short)DigitalDisplayValue.DO_1_5;
+                meterParams[6] = (short)DigitalDisplayValue.DO_2_0;
+                meterParams[7] = (short)DigitalDisplayValue.DO_2_1;
+                meterParams[8] = (short)DigitalDisplayValue.DO_2_2;
+                meterParams[9] = (short)DigitalDisplayValue.DO_2_3;
+                meterParams[10] = (short)DigitalDisplayValue.DO_2_4;
+                meterParams[11] = (short)DigitalDisplayValue.DO_2_5;
+                meterParams[12] = (short)DigitalDisplayValue.DO_3_0;
+                meterParams[13] = (short)DigitalDisplayValue.DO_3_1;
+                meterParams[14] = (short)DigitalDisplayValue.DO_3_2;
+                meterParams[15] = (short)DigitalDisplayValue.DO_3_3;
+                meterParams[16] = (short)DigitalDisplayValue.DO_3_4;
+                meterParams[17] = (short)DigitalDisplayValue.DO_3_5;
 
                 string strRegisterAddress = "820";
 
@@ -437,9 +440,9 @@ namespace MeterRW
                     {
                         if (GlobalClass.mdbs.Open(portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut))
                         {
-                            // 15 must stay equal to meterParams.Length. Fifteen registers from
-                            // 0x820 end at 0x82E.
-                            res = GlobalClass.mdbs.SendFc16(strDeviceAddress, strRegisterAddress, 15, meterParams);
+                            // 18 must stay equal to meterParams.Length. Eighteen registers from
+                            // 0x820 end at 0x831.
+                            res = GlobalClass.mdbs.SendFc16(strDeviceAddress, strRegisterAddress, 18, meterParams);
                             strMsg = GlobalClass.mdbs.modbusStatus;
 
                             if (!GlobalClass.mdbs.Close())
@@ -455,7 +458,7 @@ namespace MeterRW
 
                 lock (GlobalClass.mdbsTcpIP)
                 {
-                    res = GlobalClass.mdbsTcpIP.SendFc16(strIP, iPort, strDeviceAddress, strRegisterAddress, 15, meterParams);
+                    res = GlobalClass.mdbsTcpIP.SendFc16(strIP, iPort, strDeviceAddress, strRegisterAddress, 18, meterParams);
                     strMsg = GlobalClass.mdbsTcpIP.modbusStatus;
 
                     return res;
