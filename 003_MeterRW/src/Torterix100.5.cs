@@ -602,12 +602,16 @@ namespace MeterRW
             try
             {
                 // This uses the same start address and per-output layout as SetAO, but writes only
-                // the first output's four registers. Registers for later outputs are not touched.
-                short[] serverData = new short[4];
+                // the first two outputs' eight registers. Registers for later outputs are not touched.
+                short[] serverData = new short[8];
                 serverData[0] = (short)clsTorterix100.AO_1_Model;
                 serverData[1] = (short)clsTorterix100.AO_1_Project;
                 serverData[2] = (short)clsTorterix100.AO_1_Lower;
                 serverData[3] = (short)clsTorterix100.AO_1_Upper;
+                serverData[4] = (short)clsTorterix100.AO_2_Model;
+                serverData[5] = (short)clsTorterix100.AO_2_Project;
+                serverData[6] = (short)clsTorterix100.AO_2_Lower;
+                serverData[7] = (short)clsTorterix100.AO_2_Upper;
 
                 return SharingFunction.GETorSET(strIP, iPort, portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut,
                             strDeviceAddress, "16", "812", null, ref serverData, ref strMsg);
