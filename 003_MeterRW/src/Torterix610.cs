@@ -2504,16 +2504,16 @@ namespace MeterRW
                         + "." + BaseData.BaseData.ByteToInt16(bArrRtn, 6).ToString("000");
 
                     // Each state word is built high byte first (byte 9, then byte 8). Each byte
-                    // goes through StringDaoZhi and is padded to 16 characters, so every field is
-                    // 32 characters long.
-                    clsTorterix610.SOEEvent[iArrReadNo[0, 1], 1] = BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[9], 2)).PadRight(16, '0')
-                        + BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[8], 2)).PadRight(16, '0');
-                    clsTorterix610.SOEEvent[iArrReadNo[0, 1], 2] = BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[11], 2)).PadRight(16, '0')
-                        + BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[10], 2)).PadRight(16, '0');
-                    clsTorterix610.SOEEvent[iArrReadNo[0, 1], 3] = BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[13], 2)).PadRight(16, '0')
-                        + BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[12], 2)).PadRight(16, '0');
-                    clsTorterix610.SOEEvent[iArrReadNo[0, 1], 4] = BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[15], 2)).PadRight(16, '0')
-                        + BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[14], 2)).PadRight(16, '0');
+                    // goes through StringDaoZhi; the first is padded to 8 characters and the
+                    // second to 24, so every field is 32 characters long.
+                    clsTorterix610.SOEEvent[iArrReadNo[0, 1], 1] = BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[9], 2)).PadRight(8, '0')
+                        + BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[8], 2)).PadRight(24, '0');
+                    clsTorterix610.SOEEvent[iArrReadNo[0, 1], 2] = BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[11], 2)).PadRight(8, '0')
+                        + BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[10], 2)).PadRight(24, '0');
+                    clsTorterix610.SOEEvent[iArrReadNo[0, 1], 3] = BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[13], 2)).PadRight(8, '0')
+                        + BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[12], 2)).PadRight(24, '0');
+                    clsTorterix610.SOEEvent[iArrReadNo[0, 1], 4] = BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[15], 2)).PadRight(8, '0')
+                        + BaseData.BaseData.StringDaoZhi(Convert.ToString(bArrRtn[14], 2)).PadRight(24, '0');
                 }
                 return flag;
             }

@@ -374,7 +374,7 @@ namespace DinRail.Tests
             Assert.Equal(new[] { 23010f, 200.4f, 440000f, 50f, 50f, 0f }, new[] { c.arrHistoryData.Data[0], c.arrHistoryData.Data[1], c.arrHistoryData.Data[2], c.arrHistoryData.Data[3], c.arrHistoryData.Data[4], c.arrHistoryData.Data[5] });
             Ok(Torterix610.GetSOEEvent("127.0.0.1", sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", new[,] { { 2, 3 } }, c, ref msg));
             Assert.Equal("2024-12-14 10:30:05.042", c.SOEEvent[3, 0]);
-            Assert.Equal("0000000000000000" + "1000000000000000", c.SOEEvent[3, 1]);
+            Assert.Equal("0000000010000000" + "0000000000000000", c.SOEEvent[3, 1]);
             Ok(Torterix610.GetURecord("127.0.0.1", sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", new[,] { { 3, 1 } }, c, ref msg));
             Assert.Equal(new DateTime(2024, 12, 14, 10, 30, 1, 500), c.uRecord[1].dtEnd);
             Assert.Equal(198.5, c.uRecord[1].fValue, 3);
