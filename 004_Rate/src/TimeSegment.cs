@@ -45,8 +45,8 @@ namespace Rate
             this.FillColor = Color.Transparent;
             this.pb_Bitmap = new Bitmap(this.Rect.Width, this.Rect.Height);
             this.pb_Graphics = Graphics.FromImage(this.pb_Bitmap);
-            // A time-only string parses to the current date. Draw measures every entry against
-            // DateTime.Parse("00:00"), so entries must carry that same date. The entries left
+            // A time-only string parses to the current date. Draw measures every entry from
+            // midnight of its own date, so entries must carry one same date. The entries left
             // unset stay at DateTime.MinValue, which is earlier than any of these times.
             this.dtTime[0] = DateTime.Parse("00:00");
             this.dtTime[1] = DateTime.Parse("08:00");
@@ -106,18 +106,18 @@ namespace Rate
                     // GDI+ measures angles clockwise from the positive x axis, so subtracting 90
                     // puts 00:00 at the top. For example, 08:00 is 480 minutes, giving
                     // 480*360/1440 - 90 = 30 degrees.
-                    this.fPieStart = (float)((360.0 * (this.dtTime[i] - DateTime.Parse("00:00")).TotalMinutes) / 1440.0) - 90f;
-                    this.fPieEnd = (float)((360.0 * (DateTime.Parse("00:00").AddDays(1.0) - this.dtTime[i]).TotalMinutes) / 1440.0);
+                    this.fPieStart = (float)((360.0 * (this.dtTime[i] - this.dtTime[i].Date).TotalMinutes) / 1440.0) - 90f;
+                    this.fPieEnd = (float)((360.0 * (this.dtTime[i].Date.AddDays(1.0) - this.dtTime[i]).TotalMinutes) / 1440.0);
                     e.FillPie(new SolidBrush(this.iColor[this.iType[i]]), this.TableRect, this.fPieStart, this.fPieEnd);
                 }
                 else
                 {
                     // The dial uses a quarter degree per minute, so 08:00 to 17:00 is 540 minutes
                     // and sweeps 135 degrees.
-                    this.fPieStart = (float)((360.0 * (this.dtTime[i] - DateTime.Parse("00:00")).TotalMinutes) / 1440.0) - 90f;
+                    this.fPieStart = (float)((360.0 * (this.dtTime[i] - this.dtTime[i].Date).TotalMinutes) / 1440.0) - 90f;
                     if (this.dtTime[i + 1] <= this.dtTime[i])
                     {
-                        this.fPieEnd = (float)((360.0 * (DateTime.Parse("00:00").AddDays(1.0) - this.dtTime[i]).TotalMinutes) / 1440.0);
+                        this.fPieEnd = (float)((360.0 * (this.dtTime[i].Date.AddDays(1.0) - this.dtTime[i]).TotalMinutes) / 1440.0);
                         e.FillPie(new SolidBrush(this.iColor[this.iType[i]]), this.TableRect, this.fPieStart, this.fPieEnd);
                         break;
                     }
@@ -266,7 +266,7 @@ namespace Rate
                 this.pb_Bitmap = null;
             }
 
-            this.pb_Bitmap = new Bitmap(this.Rect.Width, this.Rect.Height);
+            this.pb_Bitmap = new Bitmap(Math.Max(1, this.Rect.Width), Math.Max(1, this.Rect.Height));
             this.pb_Graphics = Graphics.FromImage(this.pb_Bitmap);
         }
 
