@@ -642,9 +642,9 @@ namespace MeterRW
             bool blnResult = false;
             try
             {
-                // Reads only the first 4 words from "812", so only channel 1 is updated. Channels
-                // 2 to 4 keep whatever values they had.
-                ushort[] usData = new ushort[4];
+                // Reads the first 8 words from "812", so channels 1 and 2 are updated. Channels
+                // 3 and 4 keep whatever values they had.
+                ushort[] usData = new ushort[8];
 
                 blnResult = SharingFunction.GETorSET(strIP, iPort, portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut, strDeviceAddress, "03", "812", null, ref usData, ref strMsg);
 
@@ -665,6 +665,18 @@ namespace MeterRW
                                 break;
                             case 3:
                                 clsTorterix100.AO_1_Upper = usData[i];
+                                break;
+                            case 4:
+                                clsTorterix100.AO_2_Model = usData[i];
+                                break;
+                            case 5:
+                                clsTorterix100.AO_2_Project = usData[i];
+                                break;
+                            case 6:
+                                clsTorterix100.AO_2_Lower = usData[i];
+                                break;
+                            case 7:
+                                clsTorterix100.AO_2_Upper = usData[i];
                                 break;
                         }
                     }
