@@ -115,14 +115,16 @@ namespace DinRail.Tests
         [Fact]
         public void T100WritesSettingsAndReadsThemBack()
         {
-            Start("reg 822 = 0*24\nreg 83A = 0*18\n");
-            ClsTorterix100 w = new ClsTorterix100 { DO_1_Model = 1, DO_2_AlarmThreshold = 2200, DO_4_AlarmDelay = 30, PeriodOfTime_3_Hour = 8, PeriodOfTime_3_Minute = 30, Rate12 = 3 };
+            Start("reg 812 = 0*8\nreg 822 = 0*24\nreg 83A = 0*18\n");
+            ClsTorterix100 w = new ClsTorterix100 { DO_1_Model = 1, DO_2_AlarmThreshold = 2200, DO_4_AlarmDelay = 30, PeriodOfTime_3_Hour = 8, PeriodOfTime_3_Minute = 30, Rate12 = 3, AO_2_Upper = 20 };
             Ok(Torterix100.SetDO, w);
             Ok(Torterix100.SetTimeSegment, w);
+            Ok(Torterix100.SetAO2, w);
             ClsTorterix100 r = new ClsTorterix100();
             Ok(Torterix100.GetDO, r);
             Ok(Torterix100.GetTimeSegment, r);
-            Assert.Equal(new[] { 1, 2200, 30, 8, 30, 3 }, new[] { r.DO_1_Model, r.DO_2_AlarmThreshold, r.DO_4_AlarmDelay, r.PeriodOfTime_3_Hour, r.PeriodOfTime_3_Minute, r.Rate12 });
+            Ok(Torterix100.GetAO2, r);
+            Assert.Equal(new[] { 1, 2200, 30, 8, 30, 3, 20 }, new[] { r.DO_1_Model, r.DO_2_AlarmThreshold, r.DO_4_AlarmDelay, r.PeriodOfTime_3_Hour, r.PeriodOfTime_3_Minute, r.Rate12, r.AO_2_Upper });
         }
 
         [Fact]

@@ -179,6 +179,7 @@ reg 800 = 0*64
 reg 900 = 0*192
 reg 1000 = 0*32
 float 6 = 230.1 229.8 230.4 398.6 398.2 399.1 5.012 4.98 5.03 1.101 1.08 1.12 3.3 0.21 0.2 0.22 0.63 3.36 0.982 49.996 1234.5 230.1 398.6 0.05 1.12 1.1 1.14 0.981 0.983 0.984
+reg 100 = 5 0 0 0 1
 reg 106 = 2301 2298 2304 3986 3982 3991 501 498 503 0 110 108 112 330 21 20 22 63 0 0 0 336 0 0 0 982 5000
 reg 130 = 1 2 3 4 5 6 7 8 9 10 11 12 13 14 15 16 17 18
 reg 800 = 5 3 1 5 0 2
@@ -214,6 +215,11 @@ text FF00 = PD194Z.2.15
             Assert.True(DigitalDisplay.GetSecondValue1(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", d, ref msg), msg);
             Assert.Equal(new[] { 2301, 503, 110, 63, 336, 982, 5000 }, new[] { d.Ua2, d.Ic2, d.Pa2, d.Q2, d.S2, d.PF2, d.F2 });
             Struct.DigitalDisplay s = new Struct.DigitalDisplay();
+            // the fifth status word, 0x104, holds the highest 16 inputs
+            Assert.True(DigitalDisplay.GetSecondValue5(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", d, ref msg), msg);
+            Assert.Equal("0000000000000001" + new string('0', 32), d.DIStatus);
+            Assert.True(DigitalDisplay.GetSecondValue5(sim.SerialPort, 9600, 8, "None", "1", 500, 500, "1", ref s, ref msg), msg);
+            Assert.Equal(new string('0', 32) + "1000000000000000", s.DIStatus);
             Assert.True(DigitalDisplay.GetPWMValue(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", ref s, ref msg), msg);
             Assert.Equal(new[] { 1, 6, 7, 18 }, new[] { s.PWM_1_00, s.PWM_1_F10, s.PWM_2_00, s.PWM_3_F10 });
         }
@@ -256,6 +262,8 @@ text FF00 = PD194Z.2.15
             w.kLampShowOnOff = 0; w.U_One = 380; w.U_One_Dot = 0; w.I_One = 100; w.I_One_Dot = 1;
             w.AO_1_Model = 1; w.AO_2_Model = 2; w.AO_3_Model = 3;
             w.DO_1_0 = 1; w.DO_1_1 = 200; w.DO_1_2 = 5; w.DO_1_3 = 2200; w.DO_1_4 = 30; w.DO_1_5 = 4;
+            w.DO_2_1 = 7; w.DO_3_5 = 9;
+            Assert.True(DigitalDisplay.SetDO(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", w, ref msg), msg);
             Assert.True(DigitalDisplay.SetSystemSetting(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", w, ref msg), msg);
             Assert.True(DigitalDisplay.SetCommParameter(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", w, ref msg), msg);
             Assert.True(DigitalDisplay.SetExpansionModule_Communication(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", w, ref msg), msg);
@@ -267,7 +275,11 @@ text FF00 = PD194Z.2.15
             Assert.True(DigitalDisplay.GetUserSettingInfo1(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", ref s, ref msg), msg);
             Assert.Equal(new[] { 9, 4, 17, 3, 2, 1 }, new[] { s.CycShowInterval, s.LEDLighteness, s.DeviceAddress, s.BaudRate, s.DataFormat, s.RangeAbility });
             Assert.True(DigitalDisplay.GetUserSettingInfo4(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", ref s, ref msg), msg);
-            Assert.Equal(new[] { 1, 200, 5, 2200, 30, 4 }, new[] { s.DO_1_0, s.DO_1_1, s.DO_1_2, s.DO_1_3, s.DO_1_4, s.DO_1_5 });
+            Assert.Equal(new[] { 1, 200, 5, 2200, 30, 4, 7, 9 }, new[] { s.DO_1_0, s.DO_1_1, s.DO_1_2, s.DO_1_3, s.DO_1_4, s.DO_1_5, s.DO_2_1, s.DO_3_5 });
+            w.DO_3_5 = 11;
+            Assert.True(DigitalDisplay.SetDO(sim.SerialPort, 9600, 8, "None", "1", 500, 500, "1", w, ref msg), msg);
+            Assert.True(DigitalDisplay.GetUserSettingInfo4(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", ref s, ref msg), msg);
+            Assert.Equal(11, s.DO_3_5);
             ClsDigitalDisplay d = new ClsDigitalDisplay();
             Assert.True(DigitalDisplay.GetExpansionModule_Communication(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", d, ref msg), msg);
             Assert.Equal(new[] { 3, 1, 1, 2 }, new[] { d.ExpansionModule_Communication, d.ExpansionModule_Communication_Working, d.Have38400_2, d.SamplingSpeed });

@@ -102,6 +102,24 @@ namespace DinRail.Tests
         }
 
         [Fact]
+        public void SerialPortDialogWithUnlistedBaudRateStoresNothing()
+        {
+            string stored = "";
+            KeepConfig(() =>
+            {
+                stored = Stored("BaudRate");
+                GlobalClass1.iBaudRate = 12345;
+                using (FrmSerialPortSetting dialog = new FrmSerialPortSetting())
+                {
+                    dialog.Show();
+                    Click(dialog, "btn_Accept_Click");
+                }
+                Assert.Equal(stored, Stored("BaudRate"));
+            });
+            Assert.Equal(new[] { "Set serialport parameters failed !" }, ui.Messages);
+        }
+
+        [Fact]
         public void LanguageMenuRelabelsWindowAndStoresChoice()
         {
             KeepConfig(() =>
@@ -294,7 +312,7 @@ namespace DinRail.Tests
         public void TariffHeaderDoubleClickDrawsThatDaysSlices()
         {
             Form shown = null;
-            Color at3h = Color.Empty;
+            Color at3h = Color.Empty, at3hDayBefore = Color.Empty;
             ui.OnForm = f =>
             {
                 shown = f;
@@ -305,6 +323,10 @@ namespace DinRail.Tests
                     // 03:00 lies 45 degrees clockwise from the top
                     float r = (dial.Height - 60) * 0.3f;
                     at3h = bitmap.GetPixel((int)(dial.Width / 2 + r * 0.7071f), (int)(dial.Height / 2 - r * 0.7071f));
+                    // the same slices parsed the day before, as when the window stays open past midnight
+                    dial.Update(Enumerable.Range(0, 12).Select(i => DateTime.Today.AddDays(-1).AddHours(i * 2)).ToArray(), Enumerable.Range(0, 12).Select(i => (i + 1) % 4).ToArray());
+                    dial.Draw(Graphics.FromImage(bitmap));
+                    at3hDayBefore = bitmap.GetPixel((int)(dial.Width / 2 + r * 0.7071f), (int)(dial.Height / 2 - r * 0.7071f));
                 }
             };
             ui.Run(() =>
@@ -319,11 +341,15 @@ namespace DinRail.Tests
                     }
                     FormDriver.Call(form, "fpExpenseRate_CellDoubleClick", form, new CellClickEventArgs(0, 4, true, false));
                 }
+                // a dial shrunk to nothing, as in a minimized window
+                using (TimeSegment collapsed = new TimeSegment())
+                    collapsed.Height = 0;
             });
             Assert.Empty(ui.Messages);
             Assert.IsType<FrmRate>(shown);
             // 02:00-04:00 has tariff 2, the shoulder colour
             Assert.Equal(Color.Lime.ToArgb(), at3h.ToArgb());
+            Assert.Equal(Color.Lime.ToArgb(), at3hDayBefore.ToArgb());
         }
     }
 }
