@@ -130,11 +130,11 @@ namespace Rate
             format.Alignment = StringAlignment.Center;
             format.LineAlignment = StringAlignment.Center;
 
-            // j steps by 375 up to 36000, giving 96 ticks. num3 = j/100 advances 3.75 degrees per
+            // j steps by 375 up to 36000, giving 96 ticks. degrees = j/100 advances 3.75 degrees per
             // tick, which is every 15 minutes.
-            for (int j = 0; j < 0x8ca0; j += 0x177)
+            for (int j = 0; j < 36000; j += 375)
             {
-                int num3 = j / 100;
+                int degrees = j / 100;
 
                 // Every 3000, which is every 30 degrees or eight ticks, a tick is long and
                 // labelled. That gives 12 labels, two hours apart.
@@ -143,24 +143,24 @@ namespace Rate
                     // pS is the label anchor on radius r. At j = 0 the angle is 0, which puts it
                     // at the left edge, where the label reads 18. Height/2 serves as the centre on
                     // both axes, which relies on the control being square.
-                    this.pS = new Point((int)((this.Height / 2) - (this.r * Math.Cos((num3 * 3.1415926535897931) / 180.0))), (int)((this.Height / 2) - (this.r * Math.Sin((num3 * 3.1415926535897931) / 180.0))));
-                    this.p1 = new Point((int)((this.Height / 2) - ((this.r - 10f) * Math.Cos(((180 - num3) * 3.1415926535897931) / 180.0))), (int)((this.Height / 2) - ((this.r - 10f) * Math.Sin(((180 - num3) * 3.1415926535897931) / 180.0))));
-                    this.p2 = new Point((int)((this.Height / 2) - ((this.r - 20f) * Math.Cos(((180 - num3) * 3.1415926535897931) / 180.0))), (int)((this.Height / 2) - ((this.r - 20f) * Math.Sin(((180 - num3) * 3.1415926535897931) / 180.0))));
+                    this.pS = new Point((int)((this.Height / 2) - (this.r * Math.Cos((degrees * Math.PI) / 180.0))), (int)((this.Height / 2) - (this.r * Math.Sin((degrees * Math.PI) / 180.0))));
+                    this.p1 = new Point((int)((this.Height / 2) - ((this.r - 10f) * Math.Cos(((180 - degrees) * Math.PI) / 180.0))), (int)((this.Height / 2) - ((this.r - 10f) * Math.Sin(((180 - degrees) * Math.PI) / 180.0))));
+                    this.p2 = new Point((int)((this.Height / 2) - ((this.r - 20f) * Math.Cos(((180 - degrees) * Math.PI) / 180.0))), (int)((this.Height / 2) - ((this.r - 20f) * Math.Sin(((180 - degrees) * Math.PI) / 180.0))));
 
                     // Each of the 12 label positions gets its own offset, so the text sits outside
                     // the ring instead of on the ticks.
-                    switch ((j / 0xbb8))
+                    switch (j / 3000)
                     {
                         case 0:
-                            this.rectangleString = new Rectangle(this.pS.X - 0x1b, this.pS.Y - 9, 40, 20);
+                            this.rectangleString = new Rectangle(this.pS.X - 27, this.pS.Y - 9, 40, 20);
                             break;
 
                         case 1:
-                            this.rectangleString = new Rectangle(this.pS.X - 0x1d, this.pS.Y - 11, 40, 20);
+                            this.rectangleString = new Rectangle(this.pS.X - 29, this.pS.Y - 11, 40, 20);
                             break;
 
                         case 2:
-                            this.rectangleString = new Rectangle(this.pS.X - 0x1a, this.pS.Y - 14, 40, 20);
+                            this.rectangleString = new Rectangle(this.pS.X - 26, this.pS.Y - 14, 40, 20);
                             break;
 
                         case 3:
@@ -168,7 +168,7 @@ namespace Rate
                             break;
 
                         case 4:
-                            this.rectangleString = new Rectangle(this.pS.X - 0x12, this.pS.Y - 14, 40, 20);
+                            this.rectangleString = new Rectangle(this.pS.X - 18, this.pS.Y - 14, 40, 20);
                             break;
 
                         case 5:
@@ -192,7 +192,7 @@ namespace Rate
                             break;
 
                         case 10:
-                            this.rectangleString = new Rectangle(this.pS.X - 0x19, this.pS.Y - 4, 40, 20);
+                            this.rectangleString = new Rectangle(this.pS.X - 25, this.pS.Y - 4, 40, 20);
                             break;
 
                         case 11:
@@ -201,14 +201,14 @@ namespace Rate
                     }
                     // For example, j = 3000 gives (2 + 18) % 24 = 20, and j = 9000 gives (6 + 18)
                     // % 24 = 0, at the right edge.
-                    e.DrawString((((j / 0x5dc) + 0x12) % 0x18).ToString(), this.Font, new SolidBrush(this.ForeColor), this.rectangleString, format);
+                    e.DrawString((((j / 1500) + 18) % 24).ToString(), this.Font, new SolidBrush(this.ForeColor), this.rectangleString, format);
                 }
                 else
                 {
                     // Minor ticks run from r-10 to r-15, half the length of the labelled ones,
                     // which run to r-20.
-                    this.p1 = new Point((int)((this.Height / 2) - ((this.r - 10f) * Math.Cos(((180 - num3) * 3.1415926535897931) / 180.0))), (int)((this.Height / 2) - ((this.r - 10f) * Math.Sin(((180 - num3) * 3.1415926535897931) / 180.0))));
-                    this.p2 = new Point((int)((this.Height / 2) - ((this.r - 15f) * Math.Cos(((180 - num3) * 3.1415926535897931) / 180.0))), (int)((this.Height / 2) - ((this.r - 15f) * Math.Sin(((180 - num3) * 3.1415926535897931) / 180.0))));
+                    this.p1 = new Point((int)((this.Height / 2) - ((this.r - 10f) * Math.Cos(((180 - degrees) * Math.PI) / 180.0))), (int)((this.Height / 2) - ((this.r - 10f) * Math.Sin(((180 - degrees) * Math.PI) / 180.0))));
+                    this.p2 = new Point((int)((this.Height / 2) - ((this.r - 15f) * Math.Cos(((180 - degrees) * Math.PI) / 180.0))), (int)((this.Height / 2) - ((this.r - 15f) * Math.Sin(((180 - degrees) * Math.PI) / 180.0))));
                 }
                 e.DrawLine(new Pen(this.BorderColor), this.p1, this.p2);
             }
