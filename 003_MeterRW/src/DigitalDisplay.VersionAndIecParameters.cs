@@ -219,7 +219,7 @@ namespace MeterRW
             string portName, int baudRate, int databits, string parity, string stopBits, int iWriteTimeOut, int iReadTimeOut, string strDeviceAddress, ref MeterDataStructure.Struct.DigitalDisplay DigitalDisplayValue, ref string strMsg)
         {
             bool flag = false;
-            bool flag2 = true;
+            bool halvesEqual = true;
             try
             {
                 byte[] intRecVData = new byte[32];
@@ -257,21 +257,21 @@ namespace MeterRW
                             for (int i = 0; i < 16; i++)
                             {
                                 // Any differing byte between the FF00 and FF08 halves clears
-                                // flag2, and the loop stops at the first mismatch. When flag2
-                                // stays true, the whole 32-byte block is re-read from FF00 in one
-                                // 16-register request.
+                                // halvesEqual, and the loop stops at the first mismatch. When
+                                // halvesEqual stays true, the whole 32-byte block is re-read from
+                                // FF00 in one 16-register request.
                                 if (intRecVData_1[0][i] != intRecVData_1[1][i])
                                 {
-                                    flag2 = false;
+                                    halvesEqual = false;
                                     break;
                                 }
                             }
                         }
 
-                        // flag2 starts true and is only cleared after both half-reads succeed, so
-                        // it is still true after a failed half-read. The 16-register read then
-                        // still runs, and its result alone decides flag.
-                        if (flag2)
+                        // halvesEqual starts true and is only cleared after both half-reads
+                        // succeed, so it is still true after a failed half-read. The 16-register
+                        // read then still runs, and its result alone decides flag.
+                        if (halvesEqual)
                         {
                             if (GlobalClass.mdbs.SendFc03(strDeviceAddress, "FF00", 16, ref intRecVData))
                             {
@@ -316,12 +316,12 @@ namespace MeterRW
                             {
                                 if (intRecVData_1[0][i] != intRecVData_1[1][i])
                                 {
-                                    flag2 = false;
+                                    halvesEqual = false;
                                     break;
                                 }
                             }
                         }
-                        if (flag2)
+                        if (halvesEqual)
                         {
                             if (GlobalClass.mdbsTcpIP.SendFc03(strIP, iPort, strDeviceAddress, "FF00", 16, ref intRecVData))
                             {
@@ -340,7 +340,7 @@ namespace MeterRW
                     // When the halves differed, no single 16-register read was made, so the
                     // 32-byte buffer is built from the two half-reads: bytes 0-15 from FF00 and
                     // bytes 16-31 from FF08.
-                    if (!flag2)
+                    if (!halvesEqual)
                     {
                         for (int i = 0; i < 2; i++)
                         {
@@ -385,7 +385,7 @@ namespace MeterRW
             string portName, int baudRate, int databits, string parity, string stopBits, int iWriteTimeOut, int iReadTimeOut, string strDeviceAddress, MeterDataStructure.ClsDigitalDisplay DigitalDisplayValue, ref string strMsg)
         {
             bool flag = false;
-            bool flag2 = true;
+            bool halvesEqual = true;
             try
             {
                 byte[] intRecVData = new byte[32];
@@ -427,11 +427,11 @@ namespace MeterRW
                             {
                                 if (intRecVData_1[0][i] != intRecVData_1[1][i])
                                 {
-                                    flag2 = false;
+                                    halvesEqual = false;
                                 }
                             }
                         }
-                        if (flag2)
+                        if (halvesEqual)
                         {
                             if (GlobalClass.mdbs.SendFc03(strDeviceAddress, "FF00", 16, ref intRecVData))
                             {
@@ -471,11 +471,11 @@ namespace MeterRW
                             {
                                 if (intRecVData_1[0][i] != intRecVData_1[1][i])
                                 {
-                                    flag2 = false;
+                                    halvesEqual = false;
                                 }
                             }
                         }
-                        if (flag2)
+                        if (halvesEqual)
                         {
                             if (GlobalClass.mdbsTcpIP.SendFc03(strIP, iPort, strDeviceAddress, "FF00", 16, ref intRecVData))
                             {
@@ -491,7 +491,7 @@ namespace MeterRW
                 }
                 if (flag)
                 {
-                    if (!flag2)
+                    if (!halvesEqual)
                     {
                         for (int i = 0; i < 2; i++)
                         {
