@@ -183,9 +183,9 @@ namespace MeterRW
                 // throws a NullReferenceException here.
                 if (DigitalDisplayValue.SoftWareVersion.ToUpper().Contains("AOTEST.1000"))
                 {
-                    // Convert.ToByte parses the address as decimal 0 to 255. Anything else throws,
+                    // Convert.ToByte parses the address as hex 00 to FF. Anything else throws,
                     // and the catch below rethrows it to the caller, so no frame is sent.
-                    send[0] = Convert.ToByte(strDeviceAddress);
+                    send[0] = Convert.ToByte(strDeviceAddress, 16);
                 }
                 else
                 {
@@ -254,7 +254,7 @@ namespace MeterRW
 
                 if (DigitalDisplayValue.SoftWareVersion.ToUpper().Contains("AOTEST.1000"))
                 {
-                    send[0] = Convert.ToByte(strDeviceAddress);
+                    send[0] = Convert.ToByte(strDeviceAddress, 16);
                 }
                 else
                 {
@@ -322,7 +322,7 @@ namespace MeterRW
 
                 if (DigitalDisplayValue.SoftWareVersion.ToUpper().Contains("AOTEST.1000"))
                 {
-                    send[0] = Convert.ToByte(strDeviceAddress);
+                    send[0] = Convert.ToByte(strDeviceAddress, 16);
                 }
                 else
                 {
@@ -454,7 +454,7 @@ namespace MeterRW
                 // SoftWareVersion throws before anything is sent.
                 if (DigitalDisplayValue.SoftWareVersion.ToUpper().Contains("UI-9K1.") || DigitalDisplayValue.SoftWareVersion.ToUpper().Contains("UI-9K4."))                
                 {
-                    send[0] = Convert.ToByte(strDeviceAddress);
+                    send[0] = Convert.ToByte(strDeviceAddress, 16);
                 }
                 else
                 {
@@ -564,7 +564,7 @@ namespace MeterRW
 
                 if (DigitalDisplayValue.SoftWareVersion.ToUpper().Contains("UI-9K1.") || DigitalDisplayValue.SoftWareVersion.ToUpper().Contains("UI-9K4."))                
                 {
-                    send[0] = Convert.ToByte(strDeviceAddress);
+                    send[0] = Convert.ToByte(strDeviceAddress, 16);
                 }
                 else  
                 {
@@ -684,7 +684,7 @@ namespace MeterRW
         /// <summary>
         /// Writes three holding registers starting at "802" with the values 1, 2 and 0, using
         /// Modbus function 16 rather than the 14-byte frame the other commands use. Unlike the
-        /// other methods, databits arrives as a string and strMsg is never set here.
+        /// other methods, databits arrives as a string.
         /// </summary>
         public static bool ResetComm(string strIP, int iPort, string portName, int baudRate, string databits, string parity, string stopBits, int iWriteTimeOut, int iReadTimeOut, string strDeviceAddress, ref string strMsg)
         {
@@ -704,6 +704,7 @@ namespace MeterRW
                         if (GlobalClass.mdbs.Open(portName, baudRate, Int32.Parse(databits), parity, stopBits, iWriteTimeOut, iReadTimeOut))
                         {
                             blnRet = GlobalClass.mdbs.SendFc16(strDeviceAddress, "802", 3, dataSended);
+                            strMsg = GlobalClass.mdbs.modbusStatus;
                             if (!GlobalClass.mdbs.Close()) return false;
                             return blnRet;
                         }
@@ -720,6 +721,7 @@ namespace MeterRW
                         // The TCP client takes the address and port on each call, so this path has
                         // no separate open or close step.
                         blnRet = GlobalClass.mdbsTcpIP.SendFc16(strIP, iPort, strDeviceAddress, "802", 3, dataSended);
+                        strMsg = GlobalClass.mdbsTcpIP.modbusStatus;
                         return blnRet;
                     }
                 }

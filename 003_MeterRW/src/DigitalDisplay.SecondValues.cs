@@ -552,17 +552,15 @@ namespace MeterRW
             try
             {
                 bool bolResult = false;
-                // This class overload requests six registers from 0x127. Only cases 0 to 5 are
-                // reached, so on success the two unbalance factors keep their previous values,
-                // while a failure still zeroes them.
-                short[] iReadArr = new short[6];
+                // Eight registers at 0x127, as in the struct overload above.
+                short[] iReadArr = new short[8];
                 //读数据
                 if (string.IsNullOrEmpty(strIP))
                 {
                     lock (BaseData.GlobalClass.mdbs)
                     {
                         BaseData.GlobalClass.mdbs.Open(portName, baudRate, databits, parity, stopBits, iWriteTimeOut, iReadTimeOut);//打开串口
-                        if (BaseData.GlobalClass.mdbs.SendFc03(strDeviceAddress, "127", 6, ref iReadArr))
+                        if (BaseData.GlobalClass.mdbs.SendFc03(strDeviceAddress, "127", 8, ref iReadArr))
                             bolResult = true;
                         else
                             strMsg = BaseData.GlobalClass.mdbs.modbusStatus;
@@ -573,7 +571,7 @@ namespace MeterRW
                 {
                     lock (BaseData.GlobalClass.mdbsTcpIP)
                     {
-                        bolResult = BaseData.GlobalClass.mdbsTcpIP.SendFc03(strIP, iPort, strDeviceAddress, "127", 6, ref iReadArr);
+                        bolResult = BaseData.GlobalClass.mdbsTcpIP.SendFc03(strIP, iPort, strDeviceAddress, "127", 8, ref iReadArr);
                         strMsg = BaseData.GlobalClass.mdbsTcpIP.modbusStatus;
                     }
                 }

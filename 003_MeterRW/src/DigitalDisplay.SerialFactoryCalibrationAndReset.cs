@@ -841,9 +841,9 @@ namespace MeterRW
                 byte[] sendbyte = new byte[14];
                 string strs = "";
                 // Unlike the mode-0 frames, which always carry 0 in byte 0, the AO frames put the
-                // device address here. It is parsed as decimal, so "10" becomes 0x0A, and anything
-                // above 255 throws before the port is opened.
-                sendbyte[0] = Convert.ToByte(strDeviceAddress);
+                // device address here. It is parsed as hex, so "10" becomes 0x10, and anything
+                // above FF throws before the port is opened.
+                sendbyte[0] = Convert.ToByte(strDeviceAddress, 16);
                 strs = "0E";
                 sendbyte[1] = (byte)Convert.ToUInt16(Convert.ToInt16(strs, 16));
                 strs = "A1";
@@ -950,7 +950,7 @@ namespace MeterRW
                 // filler byte.
                 byte[] sendbyte = new byte[14];
                 string strs = "";
-                sendbyte[0] = Convert.ToByte(strDeviceAddress);
+                sendbyte[0] = Convert.ToByte(strDeviceAddress, 16);
                 strs = "0E";
                 sendbyte[1] = (byte)Convert.ToUInt16(Convert.ToInt16(strs, 16));
                 strs = "A1";
@@ -1080,15 +1080,15 @@ namespace MeterRW
                     // throws on text that is not a number.
                     if (GlobalClass.mdbs.Open(portName, baudRate, int.Parse(databits), parity, stopBits, iWriteTimeOut, iReadTimeOut))
                     {
-                        // The 3-register write goes to 0x802. The value of flag is not used: once
-                        // Close succeeds, this method returns true whatever the write did. strMsg
-                        // is also left unchanged here.
+                        // The 3-register write goes to 0x802; its result is returned once Close
+                        // succeeds.
                         flag = GlobalClass.mdbs.SendFc16(strDeviceAddress, "802", 3, buf);
+                        strMsg = GlobalClass.mdbs.modbusStatus;
                         if (!(GlobalClass.mdbs.Close()))
                         {
                             return false;
                         }
-                        return true;
+                        return flag;
                     }
 
                     return false;

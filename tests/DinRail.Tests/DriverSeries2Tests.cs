@@ -181,6 +181,7 @@ reg 1000 = 0*32
 float 6 = 230.1 229.8 230.4 398.6 398.2 399.1 5.012 4.98 5.03 1.101 1.08 1.12 3.3 0.21 0.2 0.22 0.63 3.36 0.982 49.996 1234.5 230.1 398.6 0.05 1.12 1.1 1.14 0.981 0.983 0.984
 reg 100 = 5 0 0 0 1
 reg 106 = 2301 2298 2304 3986 3982 3991 501 498 503 0 110 108 112 330 21 20 22 63 0 0 0 336 0 0 0 982 5000
+reg 127 = 1 2 3 4 5 6 27 28
 reg 130 = 1 2 3 4 5 6 7 8 9 10 11 12 13 14 15 16 17 18
 reg 800 = 5 3 1 5 0 2
 reg 806 = 1 10000 1 500 2
@@ -214,6 +215,8 @@ text FF00 = PD194Z.2.15
             Assert.Equal(new[] { 230.1f, 5.012f, 3.36f, 49.996f, 1234.5f, 1.12f, 0.984f }, new[] { d.Ua1, d.Ia1, d.S1, d.F1, d.EP1, d.Sa1, d.PFc1 });
             Assert.True(DigitalDisplay.GetSecondValue1(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", d, ref msg), msg);
             Assert.Equal(new[] { 2301, 503, 110, 63, 336, 982, 5000 }, new[] { d.Ua2, d.Ic2, d.Pa2, d.Q2, d.S2, d.PF2, d.F2 });
+            Assert.True(DigitalDisplay.GetSecondValue7(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", d, ref msg), msg);
+            Assert.Equal(new[] { 1f, 6f, 27f, 28f }, new[] { d.U_Zero2, d.I_Negative2, d.U_UnbalanceFactor2, d.I_UnbalanceFactor2 });
             Struct.DigitalDisplay s = new Struct.DigitalDisplay();
             // the fifth status word, 0x104, holds the highest 16 inputs
             Assert.True(DigitalDisplay.GetSecondValue5(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", d, ref msg), msg);
@@ -307,6 +310,16 @@ text FF00 = PD194Z.2.15
             ClsDigitalDisplay d = new ClsDigitalDisplay();
             Assert.True(DigitalDisplay.GetUserSettingInfo2(Ip, sim.TcpPort, "", 9600, 8, "None", "1", 500, 500, "1", d, ref msg), msg);
             Assert.Equal(10000, d.U_One);
+        }
+
+        [Fact]
+        public void ResetCommReportsAFailedWrite()
+        {
+            Assert.False(DigitalDisplay.ResetComm(sim.SerialPort, 9600, "8", "None", "1", 500, 300, "2", ref msg));
+            Assert.Equal("Timeout", msg);
+            msg = "";
+            Assert.False(DigitalDisplay.ResetComm("", 0, sim.SerialPort, 9600, "8", "None", "1", 500, 300, "2", ref msg));
+            Assert.Equal("Timeout", msg);
         }
 
         [Fact]
