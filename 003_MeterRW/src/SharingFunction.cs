@@ -203,10 +203,9 @@ namespace MeterRW
                         // FormatException before any I/O.
                         if (GlobalClass.mdbs.Open(portName, baudRate, int.Parse(databits), parity, stopBits, iWriteTimeOut, iReadTimeOut))
                         {
-                            // The address is parsed as decimal here, while the other methods parse
-                            // it as hex: "10" gives 10 here but 16 in Reset. Values above 255 or
-                            // non-digits throw.
-                            bResult = GlobalClass.mdbs.TestConnection(Convert.ToByte(strDeviceAddress), strStart);
+                            // The address is parsed as hex, as in the other methods: "10" gives
+                            // 16. Values above FF or non-hex digits throw.
+                            bResult = GlobalClass.mdbs.TestConnection(Convert.ToByte(strDeviceAddress, 16), strStart);
                             strMsg = GlobalClass.mdbs.modbusStatus;
                         }
                         // Close runs even when Open failed, and its result is ignored, so only the
@@ -220,7 +219,7 @@ namespace MeterRW
                     {
                         if (GlobalClass.mdbsTcpIP.Open(strIP, iPort))
                         {
-                            bResult = GlobalClass.mdbsTcpIP.TestConnection(Convert.ToByte(strDeviceAddress), strStart);
+                            bResult = GlobalClass.mdbsTcpIP.TestConnection(Convert.ToByte(strDeviceAddress, 16), strStart);
                             strMsg = GlobalClass.mdbsTcpIP.modbusStatus;
                         }
                         // The TCP connection is likewise closed whether or not Open succeeded.
@@ -1914,13 +1913,17 @@ namespace MeterRW
                 {
                     lock (GlobalClass.mdbsTcpIP)
                     {
-                        // The TCP connection is opened but never closed in this method, and a
-                        // failed Open leaves strMsg unchanged.
+                        // The TCP connection is closed again after the exchange, and a failed
+                        // Open leaves strMsg unchanged.
                         if (GlobalClass.mdbsTcpIP.Open(strIP, iPort))
                         {
                             // The send and response strings are passed by ref, so the transport
                             // may change both.
                             bResult = GlobalClass.mdbsTcpIP.SendCustomData(ref strSendData, ref strResposeData);
+                            if (!GlobalClass.mdbsTcpIP.Close())
+                            {
+                                strMsg = GlobalClass.mdbsTcpIP.modbusStatus;
+                            }
                             if (!bResult)
                             {
                                 strMsg = GlobalClass.mdbsTcpIP.modbusStatus;

@@ -46,7 +46,7 @@ namespace MeterRW
                                 // Uses function 03 to read the 7 holding registers of record i.
                                 // Any failure ends the whole loop, and the records after it are
                                 // left as they were.
-                                if (GlobalClass.mdbs.SendFc03(Convert.ToByte(strDeviceAddress), Convert.ToUInt16(startAddress), 7, ref btArray[i]))
+                                if (GlobalClass.mdbs.SendFc03(Convert.ToByte(strDeviceAddress, 16), Convert.ToUInt16(startAddress), 7, ref btArray[i]))
                                 {
                                     blnArray[i] = true;
                                     blnResult = true;
@@ -91,7 +91,7 @@ namespace MeterRW
                             {
                                 // Reads the same record layout as the serial branch, from the same
                                 // start address and with the same 7-register stride.
-                                if (GlobalClass.mdbsTcpIP.SendFc03(Convert.ToByte(strDeviceAddress), Convert.ToUInt16(startAddress), 7, ref btArray[i]))
+                                if (GlobalClass.mdbsTcpIP.SendFc03(Convert.ToByte(strDeviceAddress, 16), Convert.ToUInt16(startAddress), 7, ref btArray[i]))
                                 {
                                     blnArray[i] = true;
                                     blnResult = true;

@@ -1,4 +1,5 @@
 using System;
+using System.Net.NetworkInformation;
 using MeterRW;
 using Xunit;
 
@@ -8,7 +9,7 @@ namespace DinRail.Tests
     // them: through SharingFunction.GETorSET, whose strMsg carries the master's modbusStatus.
     public class ModbusLinkTests : IDisposable
     {
-        private readonly SimulatorFixture sim = new SimulatorFixture("address 1\nreg 200 = 0*4\nfile 1 0 = 0x1234 0xABCD\n");
+        private readonly SimulatorFixture sim = new SimulatorFixture("address 1\nreg 200 = 0*4\nfile 1 0 = 0x1234 0xABCD\naddress 16\nreg 0 = 7\n");
 
         public void Dispose()
         {
@@ -53,6 +54,23 @@ namespace DinRail.Tests
             ushort[] read = new ushort[2];
             Assert.True(SharingFunction.GETorSET("127.0.0.1", sim.TcpPort, "", 0, 8, "None", "1", 500, 300, "1", "20", "", new[,] { { 1, 0 } }, ref read, ref msg), msg);
             Assert.Equal(new ushort[] { 0x1234, 0xABCD }, read);
+        }
+
+        [Fact]
+        public void TestConnectionTakesTheAddressInHex()
+        {
+            string msg = "";
+            Assert.True(SharingFunction.TestConnection("", 0, sim.SerialPort, 9600, "8", "None", "1", 500, 300, "10", "AA55", ref msg), msg);
+        }
+
+        [Fact]
+        public void CustomDataOverTcpClosesTheConnection()
+        {
+            string msg = "", send = "10 03 00 00 00 01", response = "";
+            Assert.True(SharingFunction.SendCustomData("127.0.0.1", sim.TcpPort, "", 0, 8, "None", "1", 500, 300, ref send, ref response, ref msg), msg);
+            Assert.Equal("10 03 02 00 07", response);
+            Assert.DoesNotContain(IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections(),
+                c => c.RemoteEndPoint.Port == sim.TcpPort && c.State == TcpState.Established);
         }
 
         [Fact]
