@@ -3896,10 +3896,10 @@ namespace MeterRW
             {
                 short[] iSendData = new short[10];
                 // Register 0 holds the connection mode and the voltage transformer flag. Register
-                // 1 holds the current transformer flag with a zero second byte. Registers 4 and 5
+                // 1 holds the current transformer flag and the harmonic mode. Registers 4 and 5
                 // are sent as zero.
                 iSendData[0] = BaseData.BaseData.TwoIntToShort(clsTorterix400.ConnectionMode,clsTorterix400.UseTransformer_U);
-                iSendData[1] = BaseData.BaseData.TwoIntToShort(clsTorterix400.UseTransformer_I,0);
+                iSendData[1] = BaseData.BaseData.TwoIntToShort(clsTorterix400.UseTransformer_I,clsTorterix400.HarmonicPercentOrValue);
                 iSendData[2] = (short)clsTorterix400.U_Two;
                 iSendData[3] = (short)clsTorterix400.I_Two;
                 // Each 32-bit primary value takes two registers. The Long32LToShort part goes in

@@ -215,11 +215,14 @@ namespace DinRail.Tests
         [Fact]
         public void T400ReadsSettings()
         {
-            Start("reg 808 = 0x0101 0x0100 100 5 0 0\nlong 80E = 10000 200\nreg 938 = 1 2 3 192 168 1 100 255 255 255 0 192 168 1 1 0 0x12 0x34 0xab 0xcd 0xef\n"
+            Start("reg 808 = 0x0101 0x0101 100 5 0 0\nlong 80E = 10000 200\nreg 938 = 1 2 3 192 168 1 100 255 255 255 0 192 168 1 1 0 0x12 0x34 0xab 0xcd 0xef\n"
                 + "reg 700 = 0*32\ntext 700 = TX 400\ntext 710 = V1.02\n");
             ClsTorterix400 c = new ClsTorterix400();
             Ok(Torterix400.GetSignalInput, c);
-            Assert.Equal(new long[] { 1, 1, 1, 0, 100, 5, 10000, 200 }, new long[] { c.ConnectionMode, c.UseTransformer_U, c.UseTransformer_I, c.HarmonicPercentOrValue, c.U_Two, c.I_Two, c.U_One, c.I_One });
+            Assert.Equal(new long[] { 1, 1, 1, 1, 100, 5, 10000, 200 }, new long[] { c.ConnectionMode, c.UseTransformer_U, c.UseTransformer_I, c.HarmonicPercentOrValue, c.U_Two, c.I_Two, c.U_One, c.I_One });
+            // written back as read, the meter keeps its harmonic mode
+            Ok(Torterix400.SetSignalInput, c);
+            Assert.Equal(0x0101, sim.Sim.Devices[1].Registers[0x809]);
             Ok(Torterix400.GetTCPIP, c);
             Assert.Equal(new[] { 1, 2, 3 }, c.SCI);
             Assert.Equal(new[] { 192, 168, 1, 100 }, c.IP);
