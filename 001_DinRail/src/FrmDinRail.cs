@@ -347,8 +347,9 @@ namespace DinRail
         {
             try
             {
-                // The monitoring form gets the current address and the meter type as last read.
-                FrmDinRailShow fm = new FrmDinRailShow(false, nud_DeviceAddress.Value.ToString(), DinRail.MeterType);
+                // The monitoring form gets the current address, in hex as the drivers read it, and the
+                // meter type as last read.
+                FrmDinRailShow fm = new FrmDinRailShow(false, ((int)nud_DeviceAddress.Value).ToString("X"), DinRail.MeterType);
                 fm.ShowDialog();
             }
             catch (Exception ex)
@@ -550,7 +551,7 @@ namespace DinRail
                 //读取基本设置
                 if (!MeterRW.DinRail.GetMeterSetting(GlobalClass1.strIP, GlobalClass1.iPort, GlobalClass1.strPortName, GlobalClass1.iBaudRate,
                     GlobalClass1.iDataBits, GlobalClass1.strParity, GlobalClass1.strStopBits, GlobalClass1.iWriteTimeOut, GlobalClass1.iReadTimeOut,
-                    nud_DeviceAddress.Value.ToString(), DinRail, ref strCommandMessage))
+                    ((int)nud_DeviceAddress.Value).ToString("X"), DinRail, ref strCommandMessage))
                 {
                     MessageBox.Show(strCommandMessage);
                     return false;
@@ -561,7 +562,7 @@ namespace DinRail
                 //读取年月日费率
                 if (!MeterRW.DinRail.GetExpenseRateNew(GlobalClass1.strIP, GlobalClass1.iPort, GlobalClass1.strPortName, GlobalClass1.iBaudRate, 
                     GlobalClass1.iDataBits, GlobalClass1.strParity, GlobalClass1.strStopBits, GlobalClass1.iWriteTimeOut, GlobalClass1.iReadTimeOut,
-                    nud_DeviceAddress.Value.ToString(), DinRail, ref strCommandMessage))
+                    ((int)nud_DeviceAddress.Value).ToString("X"), DinRail, ref strCommandMessage))
                 {
                     MessageBox.Show(strCommandMessage);
                     return false;
@@ -571,7 +572,7 @@ namespace DinRail
                 //读取系统信息
                 if (!MeterRW.SharingFunction.GetProductInfo(GlobalClass1.strIP, GlobalClass1.iPort, GlobalClass1.strPortName, GlobalClass1.iBaudRate,
                      GlobalClass1.iDataBits, GlobalClass1.strParity, GlobalClass1.strStopBits, GlobalClass1.iWriteTimeOut, GlobalClass1.iReadTimeOut,
-                    nud_DeviceAddress.Value.ToString(), ref DinRail.MeterType, ref DinRail.SoftWareVersion, ref strCommandMessage))
+                    ((int)nud_DeviceAddress.Value).ToString("X"), ref DinRail.MeterType, ref DinRail.SoftWareVersion, ref strCommandMessage))
                 {
                     MessageBox.Show(strCommandMessage);
                     return false;
@@ -610,7 +611,7 @@ namespace DinRail
                 //读取仪表实时时钟
                 if (MeterRW.DinRail.GetDateTime(GlobalClass1.strIP, GlobalClass1.iPort, GlobalClass1.strPortName, GlobalClass1.iBaudRate,
                     GlobalClass1.iDataBits, GlobalClass1.strParity, GlobalClass1.strStopBits, GlobalClass1.iWriteTimeOut, GlobalClass1.iReadTimeOut,
-                    nud_DeviceAddress.Value.ToString(), DinRail, ref strCommandMessage))
+                    ((int)nud_DeviceAddress.Value).ToString("X"), DinRail, ref strCommandMessage))
                 {
                     try
                     {
@@ -684,7 +685,7 @@ namespace DinRail
                 //发送写指令
                 if (MeterRW.DinRail.SetMeterSetting(GlobalClass1.strIP, GlobalClass1.iPort, GlobalClass1.strPortName, GlobalClass1.iBaudRate,
                     GlobalClass1.iDataBits, GlobalClass1.strParity, GlobalClass1.strStopBits, GlobalClass1.iWriteTimeOut, GlobalClass1.iReadTimeOut,
-                    nud_DeviceAddress.Value.ToString(), DinRail, ref strCommandMessage) == false)//写指令失败
+                    ((int)nud_DeviceAddress.Value).ToString("X"), DinRail, ref strCommandMessage) == false)//写指令失败
                 {
                     MessageBox.Show(ini.ReadValue("Message", "FailToSetting") + "\r\n" + strCommandMessage);
                 }

@@ -142,12 +142,15 @@ namespace DinRail.Tests
         [Fact]
         public void UploadReadsSettingsTariffsProductInfoAndClock()
         {
-            using (SimulatorFixture sim = new SimulatorFixture())
+            // the shipped meter moved to slave address 10
+            string map = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dinrail.map"));
+            using (SimulatorFixture sim = new SimulatorFixture(map.Replace("\naddress 1\n", "\naddress 10\n")))
             {
                 ui.Run(() =>
                 {
                     using (FrmDinRail form = NewForm(sim.SerialPort, true))
                     {
+                        FormDriver.Field<NumericUpDown>(form, "nud_DeviceAddress").Value = 10;
                         Click(form, "btn_Receive_Click");
                         SheetView system = Sheet(form, "fpSystem_Sheet1"), rate = Sheet(form, "fpExpenseRate_Sheet1");
                         Assert.Equal(new object[] { 3, true, 100, 1 }, new[] { system.Cells[0, 0].Value, system.Cells[1, 0].Value, system.Cells[3, 0].Value, system.Cells[4, 0].Value });
