@@ -25,6 +25,7 @@ namespace MeterDataStructure
 		public long[,] Eq = new long[2, 5];
 		public long[] Eq_Quadrant = new long[4];
 		public long E_S;
+		//基波电能 [有功/无功/视在, 总/A/B/C]
 		public long[,] E_JBT = new long[3, 4];
 		/// <summary>
 		/// 电能表 [12, 8, 5]:每块寄存器分两行。

@@ -626,25 +626,25 @@ namespace MeterRW
                                 break;
                             //B相
                             case 124:
-                                clsTorterix400.E_JBT[1, 0] = BaseData.BaseData.ByteToUInt32(iRecivedData, i);
+                                clsTorterix400.E_JBT[0, 2] = BaseData.BaseData.ByteToUInt32(iRecivedData, i);
                                 break;
                             //C相
                             case 128:
-                                clsTorterix400.E_JBT[1, 1] = BaseData.BaseData.ByteToUInt32(iRecivedData, i);
+                                clsTorterix400.E_JBT[0, 3] = BaseData.BaseData.ByteToUInt32(iRecivedData, i);
                                 break;
 
                             //三相无功
                             //A相
                             case 132:
-                                clsTorterix400.E_JBT[1, 2] = BaseData.BaseData.ByteToUInt32(iRecivedData, i);
+                                clsTorterix400.E_JBT[1, 1] = BaseData.BaseData.ByteToUInt32(iRecivedData, i);
                                 break;
                             //B相
                             case 136:
-                                clsTorterix400.E_JBT[1, 3] = BaseData.BaseData.ByteToUInt32(iRecivedData, i);
+                                clsTorterix400.E_JBT[1, 2] = BaseData.BaseData.ByteToUInt32(iRecivedData, i);
                                 break;
                             //C相
                             case 140:
-                                clsTorterix400.E_JBT[2, 0] = BaseData.BaseData.ByteToUInt32(iRecivedData, i);
+                                clsTorterix400.E_JBT[1, 3] = BaseData.BaseData.ByteToUInt32(iRecivedData, i);
                                 break;
 
                             //三相视在功率

@@ -183,7 +183,7 @@ namespace DinRail.Tests
         [Fact]
         public void T400ReadsEnergyHarmonicsDemandWaveAndIo()
         {
-            Start("reg 106 = 2301 0*36 980 5000\nlong 130 = 123450 1200 0*36 77\n"
+            Start("reg 106 = 2301 0*36 980 5000\nlong 130 = 123450 1200 0*29 31 0 33 0*4 77\n"
                 + "reg 500 = 0*300\nreg 500 = 11\nreg 578 = 22\nreg 632 = 0*300\nreg 75D = -90\n"
                 + "reg 800 = 0*102\nreg 800 = 120\nreg 806 = 350 0x3000 0x1410 0x2412\n"
                 + "reg A00 = 0*192\nreg A00 = 0x0102\nreg A60 = 0x0304\n"
@@ -192,7 +192,8 @@ namespace DinRail.Tests
             Ok(Torterix400.GetSecondValue2, c);
             Assert.Equal(new[] { 2301, 980, 5000 }, new[] { c.Ua2, c.FWPF2, c.F2 });
             Ok(Torterix400.GetSecondValue3, c);
-            Assert.Equal(new long[] { 123450, 1200, 77 }, new[] { c.Ep_plus2, c.Ep_minus2, c.E_JBT[2, 3] });
+            // fundamental energies: phase B active, phase A reactive, phase C apparent
+            Assert.Equal(new long[] { 123450, 1200, 31, 33, 77 }, new[] { c.Ep_plus2, c.Ep_minus2, c.E_JBT[0, 2], c.E_JBT[1, 1], c.E_JBT[2, 3] });
             Ok(Torterix400.GetHarmonicWave, c);
             // the 120-register blocks split the rows: register 0x578 is voltage phase C, order 21
             Assert.Equal(new[] { 11, 22, -90 }, new[] { c.HRUIabc[0, 0, 0], c.HRUIabc[0, 2, 20], c.HRPAUIabc[1, 2, 49] });
